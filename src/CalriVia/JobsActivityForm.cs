@@ -10,16 +10,16 @@ using System.Text;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using MercatorApi;
-using MercatorCryptorEngine;
+using TorlevikApi;
+using TorlevikCryptorEngine;
 using CalriVia.Dialogs;
-using MercatorTunnel.eu.mercator.webservice;
-using MercatorUi;
-using MercatorUi.BoutonsPro;
-using MercatorUi.GridPro;
-using MercatorUi._BaseClasses;
-using MercatorUi.Interfaces;
-using static MercatorUi._Divers;
+using TorlevikTunnel.eu.torlevik.webservice;
+using TorlevikUi;
+using TorlevikUi.BoutonsPro;
+using TorlevikUi.GridPro;
+using TorlevikUi._BaseClasses;
+using TorlevikUi.Interfaces;
+using static TorlevikUi._Divers;
 using MainJobs;
 
 namespace CalriVia
@@ -82,7 +82,7 @@ FROM sys.views WHERE name = 'Jobs';";
             }
 
             // Only jobs whose SentTo matches the current language letter (F, E or D) are listed.
-            var ds = Api.Zselect(Globals.RepData, string.Format(@"select TO_DELETE, STATUS, SeqId, Caption, [TimeStamp], SentBy, SentFrom, SentTo, [UserOnly], SpidOnly, ComMeans, Location, GUID / cast(512 as int)+1 index1, GUID % cast(512 as int)+1 index2 from Jobs where SentTo = '{0}'", Iif_langue(Globals.Langue, "F", "E", "D").ToUpper()));
+            var ds = Api.Zselect(Globals.RepData, string.Format(@"select TO_DELETE, STATUS, SeqId, Caption, [TimeStamp], SentBy, SentFrom, SentTo, [UserOnly], SpidOnly, ComMeans, Location, GUID / cast(512 as int)+1 index1, GUID % cast(512 as int)+1 index2, Guid, Catalog from Jobs where SentTo = '{0}'", Iif_langue(Globals.Langue, "F", "E", "D").ToUpper()));
             if (ds == null) {bleuPro1.Enabled = false; return;}
 
             Api.TrimEndDataSet(ds);
@@ -159,13 +159,13 @@ FROM sys.views WHERE name = 'Jobs';";
             cv.HeaderText = Iif_langue(Globals.Langue, "Moyen", "Moyen", "Moyen");
             cv.DataPropertyName = "ComMeans";
 
-            var datasource = new List<MercatorComboItem>
+            var datasource = new List<TorlevikComboItem>
             {
-                new MercatorComboItem(Iif_langue(Globals.Langue, "Répertoire", "Directory", "Verzeichnis"), 
+                new TorlevikComboItem(Iif_langue(Globals.Langue, "Répertoire", "Directory", "Verzeichnis"), 
                     (short)CommunicationMeansEnum.Directory),
-                new MercatorComboItem(Iif_langue(Globals.Langue, "Base SQL", "Base SQL", "SQL Datenbank"), 
+                new TorlevikComboItem(Iif_langue(Globals.Langue, "Base SQL", "Base SQL", "SQL Datenbank"), 
                     (short)CommunicationMeansEnum.SqlDatabase),
-                new MercatorComboItem("JobsOnline", (short)CommunicationMeansEnum.JobsOnline)
+                new TorlevikComboItem("JobsOnline", (short)CommunicationMeansEnum.JobsOnline)
             };
 
             cv.DisplayMember = "Text";
@@ -250,7 +250,7 @@ FROM sys.views WHERE name = 'Jobs';";
                 return;
 
             // An id with no matching row gets a message. A failed query only returns.
-            if (bgw.TagDataSet.Tables[0].Rows.Count == 0) { MercatorUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound)); return; }
+            if (bgw.TagDataSet.Tables[0].Rows.Count == 0) { TorlevikUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound)); return; }
             const string s1 = "TmpFileNameXmlBundle";
             string file1 = Api.TmpFilename(s1);
             File.WriteAllBytes(file1, (byte[])bgw.TagDataSet.Tables[0].Rows[0]["XmlBundle"]);
@@ -278,7 +278,7 @@ FROM sys.views WHERE name = 'Jobs';";
             var bgw = (ExclusiveBackgroundWorker)sender;
             var id = bgw.Argument.ToString();
             bgw.TagDataSet = Api.Zselect(Globals.RepData, "select XmlBundle from Jobs where Guid = @name",
-                new MercatorSqlParam("name", id, SqlDbType.Char));
+                new TorlevikSqlParam("name", id, SqlDbType.Char));
 
         }
 
@@ -307,7 +307,7 @@ FROM sys.views WHERE name = 'Jobs';";
         {
             if (dgv1.CurrentRow != null)
             {
-                var rep = MercatorUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, "Voulez vous vraiment enlever cette ligne de la table ?", "Are you sure to remove this line from the table ?", "Sind Sie sicher dieser Zeile aus der Tabelle entfernen ?"));
+                var rep = TorlevikUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, "Voulez vous vraiment enlever cette ligne de la table ?", "Are you sure to remove this line from the table ?", "Sind Sie sicher dieser Zeile aus der Tabelle entfernen ?"));
 
                 if (rep)
                 {
@@ -315,7 +315,7 @@ FROM sys.views WHERE name = 'Jobs';";
                     // asked.
                     if (Convert.ToInt32(dgv1.CurrentRow.Cells["TO_DELETE"].Value) == 0)
                     {
-                        if (!MercatorUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, @"Cette tâche est notée ""à supprimer"".", @"This job is ""to remove"".", @"Diese Aufgabe ist ""zu entfernen"".")
+                        if (!TorlevikUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, @"Cette tâche est notée ""à supprimer"".", @"This job is ""to remove"".", @"Diese Aufgabe ist ""zu entfernen"".")
                             + Environment.NewLine + Iif_langue(Globals.Langue, "Voulez vous quand meme continuer ?", "Do you still want to continue ?", "Möchten Sie weitermachen ?")))
                             return;
                     }
@@ -346,17 +346,17 @@ FROM sys.views WHERE name = 'Jobs';";
             else
             {
                 string fileName = null;
-                var drives = MercatorUi.Dialogs.AskDriveType();
+                var drives = TorlevikUi.Dialogs.AskDriveType();
 
-                if (drives == MercatorUi.Dialogs.DrivesEnum.Hd)
-                    fileName = MercatorUi.Dialogs.GetFile("JobsBundle", Iif_langue(Globals.Langue, "Identification de la cible***.your", "Identify locator***.your", "Identifizierung Finder***.your").Replace("***", Globals.MercatorTitle), "*.your", false,
-                                                  Globals.Langue, Globals.MercatorVersion, Globals.RepData);
-                else if (drives == MercatorUi.Dialogs.DrivesEnum.Sql)
-                    fileName = MercatorUi.Dialogs.GetSqlFile(Iif_langue(Globals.Langue, "Identification de la cible***.your", "Identify locator***.your", "Identifizierung Finder***.your").Replace("***", Globals.MercatorTitle),
-                        Api.SqlFilePathRoots.MercatorBundles, new[] { "*.your" });
+                if (drives == TorlevikUi.Dialogs.DrivesEnum.Hd)
+                    fileName = TorlevikUi.Dialogs.GetFile("JobsBundle", Iif_langue(Globals.Langue, "Identification de la cible***.your", "Identify locator***.your", "Identifizierung Finder***.your").Replace("***", Globals.TorlevikTitle), "*.your", false,
+                                                  Globals.Langue, Globals.TorlevikVersion, Globals.RepData);
+                else if (drives == TorlevikUi.Dialogs.DrivesEnum.Sql)
+                    fileName = TorlevikUi.Dialogs.GetSqlFile(Iif_langue(Globals.Langue, "Identification de la cible***.your", "Identify locator***.your", "Identifizierung Finder***.your").Replace("***", Globals.TorlevikTitle),
+                        Api.SqlFilePathRoots.TorlevikBundles, new[] { "*.your" });
 
                 if (string.IsNullOrEmpty(fileName)) return;
-                if (!Api.FileExists(fileName)) { MercatorUi.Dialogs.Stop(Iif_langue(Globals.Langue, "Le fichier : '", "The file : '", "Good :'") + " " + fileName + "' n'existe pas !"); return; };
+                if (!Api.FileExists(fileName)) { TorlevikUi.Dialogs.Stop(Iif_langue(Globals.Langue, "Le fichier : '", "The file : '", "Good :'") + " " + fileName + "' n'existe pas !"); return; };
 
                 jb = JobsBundle.ReadBundle(fileName);
 
@@ -365,7 +365,7 @@ FROM sys.views WHERE name = 'Jobs';";
 
             // SentBy has the form user@NomUtil\NomSite. It is "?" when nobody is logged in.
             if (Globals.CurrentUser != null)
-                jb.SentBy = Globals.CurrentUser[LoginContract.Username].ToString() + @"@" + Globals.MercatorNomUtil + @"\" + Globals.MercatorNomSite;
+                jb.SentBy = Globals.CurrentUser[LoginContract.Username].ToString() + @"@" + Globals.TorlevikNomUtil + @"\" + Globals.TorlevikNomSite;
             else
             {
                 jb.SentBy = "?";
@@ -373,11 +373,11 @@ FROM sys.views WHERE name = 'Jobs';";
             jb.SentWhen = DateTime.Now;
 
             //la liste distribution :
-            const string sql = "select UserId, UserNomUtil, UserNomSite, JobsComMeans, JobsLocation FROM JobsParticipants";
+            const string sql = "select UserId, UserNomUtil, UserNomSite, JobsComMeans, JobsLocation FROM JobsParticipants; select COL_LENGTH('Participants', 'UserCode') width1, COL_LENGTH('Participants', 'invariom') width2";
             var ds = Api.Zselect(Globals.RepData, sql);
             if (ds == null) return;
 
-            var a = MercatorUi.Dialogs.AskListMulti(Iif_langue(Globals.Langue, "Distribution", "Distribution", "Verteilung"), "", ds.Tables[0], false, true, true);
+            var a = TorlevikUi.Dialogs.AskListMulti(Iif_langue(Globals.Langue, "Distribution", "Distribution", "Verteilung"), "", ds.Tables[0], false, true, true);
             if (a == null || a.Length == 0) return;
 
             //si une seule destination demander login ou SpId
@@ -412,17 +412,17 @@ FROM sys.views WHERE name = 'Jobs';";
                 string s4 = Api.Right(s1.PadRight(l1 + l2), l2).TrimEnd();
 
                 ds = Api.Zselect(Globals.RepData, "select ComMeans, Location, Manifest FROM Participants where UserCode = @userCode and invariom = @invariom",
-                    new MercatorSqlParam("userCode", s3, SqlDbType.Char), new MercatorSqlParam("invariom", s4, SqlDbType.Char));
+                    new TorlevikSqlParam("userCode", s3, SqlDbType.Char), new TorlevikSqlParam("invariom", s4, SqlDbType.Char));
 
                 if (ds == null) return;
 
                 if (ds.Tables[0].Rows.Count == 0)
-                { MercatorUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound)); }
+                { TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound)); }
                 else
                 {
                     const string s5 = "TmpFileNameManifest";
                     var file1 = Api.TmpFilename(s5);
-                    Api.StrToFile(ds.Tables[0].Rows[0][s5].ToString(), file1);
+                    Api.StrToFile(ds.Tables[0].Rows[0]["Manifest"].ToString(), file1);
 
                     string userCode, remotePublicKeyXml, invariom, catalog;
                     bool doNotVerify;
@@ -430,7 +430,7 @@ FROM sys.views WHERE name = 'Jobs';";
                     if (!MainJobs.JobsManifestValidator.IsManifestValid(file1, false, out userCode, out remotePublicKeyXml,
                                                          out invariom, out catalog, out doNotVerify))
                     {
-                        MercatorUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue, "Le manifeste est invalide !", "The manifest is invalid!", "Die Manifest ist ungültig!"));
+                        TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue, "Le manifeste est invalide !", "The manifest is invalid!", "Die Manifest ist ungültig!"));
                         continue;
                     }
 
@@ -440,7 +440,7 @@ FROM sys.views WHERE name = 'Jobs';";
                     {
                         if (jb.NoUserConfirm)
                         {
-                            MercatorUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue,
+                            TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue,
                                 "Impossible d'envoyer : il manque la clé publique de l'expéditeur pour que ce destinataire puisse confirmer l'identité de l'expéditeur !",
                                 "Can't send: the sender's public key is missing for this recipient can confirm the identity of the sender!",
                                 "Ich kann nicht senden: der Absender des öffentlichen Schlüssels fehlt für diesen Empfänger kann die Identität des Absenders zu bestätigen!"));
@@ -474,7 +474,7 @@ FROM sys.views WHERE name = 'Jobs';";
 
                         if (!true2)
                         {
-                            MercatorUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue, "Impossible d'écrire le fichier : ",
+                            TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue, "Impossible d'écrire le fichier : ",
                                 "Can't write the file:", "Kann nicht die Datei schreiben:") + " " + dir);
                             continue;
                         }
@@ -514,12 +514,12 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
                             }
                             catch (SqlException ex)
                             {
-                                MercatorUi.Dialogs.Stop(s3 + "@" + s4 + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                                TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                                 continue;
                             }
                             catch (Exception ex)
                             {
-                                MercatorUi.Dialogs.Stop(s3 + "@" + s4 + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                                TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                                 continue;
                             }
                         }
@@ -531,24 +531,24 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
 
                         try
                         {
-                            var servUrl = new ServiceMercator();
+                            var servUrl = new ServiceTorlevik();
                             // The service checks this hash. The order of the fields, the
                             // separators and the bundle length must match what the service
                             // computes, or the push is refused.
-                            var jobs1 = Globals.MercatorNomUtil + Globals.MercatorNomSite + "~" + s3 + s4 + "<JOBS_HASH_KEY_1>" + userCode + "<JOBS_HASH_KEY_2>" + (rawBundle.Length.ToString()) + Globals.MercatorCodeAnalyste;
+                            var jobs1 = Globals.TorlevikNomUtil + Globals.TorlevikNomSite + "~" + s3 + s4 + "<JOBS_HASH_KEY_1>" + userCode + "<JOBS_HASH_KEY_2>" + (rawBundle.Length.ToString()) + Globals.TorlevikCodeAnalyste;
                             var hash1 = Api.Xsha1(jobs1);
-                            var servRes = servUrl.JobsPush(id, Globals.MercatorNomUtil, Globals.MercatorNomSite, s3, s4,
+                            var servRes = servUrl.JobsPush(id, Globals.TorlevikNomUtil, Globals.TorlevikNomSite, s3, s4,
                                 userCode, rawBundle, hash1);
 
                             if (servRes != "Ok")
                             {
-                                MercatorUi.Dialogs.Stop(servRes);
+                                TorlevikUi.Dialogs.Stop(servRes);
                                 continue;
                             }
                         }
                         catch (Exception ex)
                         {
-                            MercatorUi.Dialogs.Stop(ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                            TorlevikUi.Dialogs.Stop(ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                             continue;
                         }
                     }
@@ -603,7 +603,7 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
             }
 
             // n counts only the recipients that received the bundle and were recorded.
-            MercatorUi.Dialogs.Stop(string.Format(Iif_langue(Globals.Langue, "Fait : {0}", "Done: {0}", "Done: {0}"), n));
+            TorlevikUi.Dialogs.Stop(string.Format(Iif_langue(Globals.Langue, "Fait : {0}", "Done: {0}", "Done: {0}"), n));
         }
 
         private void btnSupprimerFin_Click(object sender, EventArgs e)
@@ -635,15 +635,15 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
 
                 if (ret == 0)
                 {
-                    MercatorUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound));
+                    TorlevikUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound));
                     return;
                 }
 
                 // Rows whose to_delete is not -1 (null counts as 0) are in the range, so the user
                 // must confirm before they are deleted.
-                if (_dataTable.Select(s0 + " and ifnull(to_delete,0) <> -1").Length > 0)
+                if (_dataTable.Select(s0 + " and isnull(to_delete,0) <> -1").Length > 0)
                 {
-                    if (!MercatorUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, "Il y a des messages non signalé comme lus !",
+                    if (!TorlevikUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, "Il y a des messages non signalé comme lus !",
                                                                   "There are unreported as read message !", "Es gibt keine als melden lesen Nachricht! ")
                                                         + Environment.NewLine + Iif_langue(Globals.Langue, "Voulez vous quand meme continuer ?", "Do you still want to continue ?", "Möchten Sie weitermachen ?")))
                         return;
@@ -669,7 +669,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                     _dataTable.Rows.Remove(row1);
                 }
 
-                MercatorUi.Dialogs.Stop(string.Format(Iif_langue(Globals.Langue, "Fait : {0} lignes supprimées", "Deleted : {0} rows", "Gelöscht : {0} zeilen"), ret));
+                TorlevikUi.Dialogs.Stop(string.Format(Iif_langue(Globals.Langue, "Fait : {0} lignes supprimées", "Deleted : {0} rows", "Gelöscht : {0} zeilen"), ret));
             }
         }
 
@@ -682,11 +682,11 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
 
             if (jobCount == 0)
             {
-                MercatorUi.Dialogs.Stop(Iif_langue(Globals.Langue, "Aucune tâche n'a été traitée.", "No job was processed.", "Keine Aufgabe wurde bearbeitet."));
+                TorlevikUi.Dialogs.Stop(Iif_langue(Globals.Langue, "Aucune tâche n'a été traitée.", "No job was processed.", "Keine Aufgabe wurde bearbeitet."));
                 return;
             }
 
-            if (MercatorUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, "Voulez-vous ouvrir la tâche à l'éditeur ?", "Do you want to open the job in the editor?", "Möchten Sie die Aufgabe im Editor öffnen?")))
+            if (TorlevikUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, "Voulez-vous ouvrir la tâche à l'éditeur ?", "Do you want to open the job in the editor?", "Möchten Sie die Aufgabe im Editor öffnen?")))
                 OuvrirAlJobsEditor(dgv1.CurrentRow.Index);
         }
 
@@ -741,7 +741,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
 
             if (bgw.TagDataSet.Tables[0].Rows.Count == 0)
             {
-                MercatorUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound));
+                TorlevikUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound));
                 return null;
             }
 
@@ -788,7 +788,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 }
                 catch (Exception ex)
                 {
-                    MercatorUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                    TorlevikUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                     // On failure the caller skips this recipient or row, and path is left as it
                     // was.
                     return false;
@@ -835,7 +835,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 var bgw1 = new ExclusiveBackgroundWorker(new DirectoryBundleArgs(dir, trimRegistre, trimTache), bgwLitJobsRepertoire_DoWork, this);
 
                 if (bgw1.SbError.Length > 0)
-                    MercatorUi.Dialogs.Stop(bgw1.SbError.ToString());
+                    TorlevikUi.Dialogs.Stop(bgw1.SbError.ToString());
 
                 if (bgw1.Tag == null)
                     return;
@@ -852,7 +852,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 var bgw1 = new ExclusiveBackgroundWorker(new SqlBundleArgs(path, uniqueId, catalog, trimRegistre, trimTache), bgwLitJobsSql_DoWork, this);
 
                 if (bgw1.SbError.Length > 0)
-                    MercatorUi.Dialogs.Stop(bgw1.SbError.ToString());
+                    TorlevikUi.Dialogs.Stop(bgw1.SbError.ToString());
 
                 if (bgw1.Tag == null)
                     return;
@@ -864,7 +864,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 var bgw1 = new ExclusiveBackgroundWorker(new OnlineBundleArgs(uniqueId, trimRegistre, trimTache), bgwLitJobsOnline_DoWork, this);
 
                 if (bgw1.SbError.Length > 0)
-                    MercatorUi.Dialogs.Stop(bgw1.SbError.ToString());
+                    TorlevikUi.Dialogs.Stop(bgw1.SbError.ToString());
 
                 if (bgw1.Tag == null)
                     return;
@@ -928,12 +928,12 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                     }
                     catch (SqlException ex)
                     {
-                        MercatorUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                        TorlevikUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                         return;
                     }
                     catch (Exception ex)
                     {
-                        MercatorUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                        TorlevikUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                         return;
                     }
                 }
@@ -942,22 +942,22 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
             {
                 try
                 {
-                    var serviceMercator = new ServiceMercator();
+                    var serviceTorlevik = new ServiceTorlevik();
                     // The service checks this hash. The fields and their order must match what the
                     // service expects for a delete.
-                    var jobs2 = "<JOBS_HASH_KEY_3>" + uniqueId + "<JOBS_HASH_KEY_4>" + Globals.Langue.ToString() + Globals.MercatorCodeAnalyste;
+                    var jobs2 = "<JOBS_HASH_KEY_3>" + uniqueId + "<JOBS_HASH_KEY_4>" + Globals.Langue.ToString() + Globals.TorlevikCodeAnalyste;
                     var hash1 = Api.Xsha1(jobs2);
-                    var servResult = serviceMercator.JobsDelete(uniqueId, Globals.Langue.ToString(), hash1);
+                    var servResult = serviceTorlevik.JobsDelete(uniqueId, Globals.Langue.ToString(), hash1);
 
                     if (servResult != "Ok")
                     {
-                        MercatorUi.Dialogs.Stop(servResult);
+                        TorlevikUi.Dialogs.Stop(servResult);
                         return;
                     }
                 }
                 catch (Exception ex)
                 {
-                    MercatorUi.Dialogs.Stop(ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                    TorlevikUi.Dialogs.Stop(ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                     return;
                 }
             }
@@ -1040,9 +1040,9 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
 
             try
             {
-                var servUrl = new ServiceMercator();
+                var servUrl = new ServiceTorlevik();
                 // This hash must match what the service computes for JobsGetDoneBundle.
-                var hash1 = Api.Xsha1("<JOBS_HASH_KEY_5>" + a.BundleId + Globals.MercatorCodeAnalyste);
+                var hash1 = Api.Xsha1("<JOBS_HASH_KEY_5>" + a.BundleId + Globals.TorlevikCodeAnalyste);
                 var servResult = servUrl.JobsGetDoneBundle(a.BundleId, hash1);
 
                 if (!String.IsNullOrEmpty(servResult.Error))
@@ -1094,13 +1094,13 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
 
             // Failed rows are left out. ImportJobAsJobs also skips rows already marked 1, so only
             // rows at 0 are imported.
-            foreach (DataRow row in _dataTable.Select("ifnull(to_delete,0) <> -1"))
+            foreach (DataRow row in _dataTable.Select("isnull(to_delete,0) <> -1"))
             {
                 ImportJobAsJobs(row, ref jobCount);
             }
 
             // jobCount counts only rows fully processed, including the removal of the source copy.
-            MercatorUi.Dialogs.Stop(Iif_langue(Globals.Langue, "Fait : ", "Done: ", "Done: ") + " " + jobCount.ToString());
+            TorlevikUi.Dialogs.Stop(Iif_langue(Globals.Langue, "Fait : ", "Done: ", "Done: ") + " " + jobCount.ToString());
         }
 
         #endregion

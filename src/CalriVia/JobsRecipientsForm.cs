@@ -5,15 +5,15 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using MercatorApi;
-using MercatorCryptorEngine;
-using MercatorTunnel.SqlDialogs;
-using MercatorUi;
-using MercatorUi.BoutonsPro;
-using MercatorUi._BaseClasses;
-using MercatorUi.GridPro;
-using MercatorUi._Divers;
-using MercatorUi.Interfaces;
+using TorlevikApi;
+using TorlevikCryptorEngine;
+using TorlevikTunnel.SqlDialogs;
+using TorlevikUi;
+using TorlevikUi.BoutonsPro;
+using TorlevikUi._BaseClasses;
+using TorlevikUi.GridPro;
+using static TorlevikUi._Divers;
+using TorlevikUi.Interfaces;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 
@@ -80,7 +80,7 @@ namespace CalriVia
 
             //***** on lit la table des DESTINATAIRES
 
-            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, Resources.Select_44);
+            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepData, Resources.Select_44);
 
             if (ds == null)
             {
@@ -124,10 +124,10 @@ namespace CalriVia
             c1a.Name = "DT_RECIPIENT_TYPE";
             c1a.HeaderText = _Divers.Iif_langue(Globals.Langue, "type de destinataire", "type de destinataire", "type de destinataire");
             c1a.DataPropertyName = "DT_RECIPIENT_TYPE";                   // les colonnes sont en 'AutoGenerateColumns = false'
-            List<MercatorComboItem> lstb = new List<MercatorComboItem>();
-            lstb.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Dossier", "Directory", "Directory"), (short)1));
-            lstb.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Base de données", "Database", "Database"), (short)2));
-            lstb.Add(new MercatorComboItem("Email", (short)3));
+            List<TorlevikComboItem> lstb = new List<TorlevikComboItem>();
+            lstb.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Dossier", "Directory", "Directory"), (short)1));
+            lstb.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Base de données", "Database", "Database"), (short)2));
+            lstb.Add(new TorlevikComboItem("Email", (short)3));
             c1a.DisplayMember = "Display";
             c1a.ValueMember = "Value";
             c1a.DataSource = lstb;
@@ -172,7 +172,7 @@ namespace CalriVia
         {
             if (VerifSaveAndClose())
             {
-                bool b = Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, 8));
+                bool b = TorlevikUi.Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, 8));
                 if (!b) e.Cancel = true;
             }
         }
@@ -263,7 +263,7 @@ namespace CalriVia
                 if (iType == 1)
                 {
                     // An empty path means the dialog was cancelled.
-                    string path = Dialogs.GetDir("", _Divers.Iif_langue(Globals.Langue, "Sélectez un dossier", "Select a directory", "Select a directory"), false);
+                    string path = TorlevikUi.Dialogs.GetDir("", _Divers.Iif_langue(Globals.Langue, "Sélectez un dossier", "Select a directory", "Select a directory"), false);
                     if (path == "")
                     {
                         return;
@@ -348,8 +348,8 @@ namespace CalriVia
         private void _ButtonItemAdd_Execute(object sender, EventArgs e)
         {
             string startDir = @"c:\";
-            string path = Dialogs.GetFile(startDir, _Divers.Iif_langue(Globals.Langue, "Fichiers manifest (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*").Replace(@"|*.*", "|*.*"),
-                                        "", false, Globals.Langue, Globals.MercatorVersion, Globals.RepData);
+            string path = TorlevikUi.Dialogs.GetFile(startDir, _Divers.Iif_langue(Globals.Langue, "Fichiers manifest (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*").Replace(@"|*.*", "|*.*"),
+                                        "", false, Globals.Langue, Globals.TorlevikVersion, Globals.RepData);
             if (path == "")
             {
                 return;
@@ -358,7 +358,7 @@ namespace CalriVia
             string contentType; string name; string target; string content; bool update;
             if (!MainJobs.JobsManifestValidator.IsManifestValid(path, false, out contentType, out name, out target, out content, out update))
             {
-                Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Le fichier ne semble pas être un fichier manifest valide ou un fichier de type jar", "The file does not look as a valid manifest or jar file", "The file does not look as a valid manifest or jar file"));
+                TorlevikUi.Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Le fichier ne semble pas être un fichier manifest valide ou un fichier de type jar", "The file does not look as a valid manifest or jar file", "The file does not look as a valid manifest or jar file"));
                 return;
             }
 
@@ -371,7 +371,7 @@ namespace CalriVia
                     if (r.Cells["DT_CONTENT_TYPE"].Value.ToString() == target)
                     {
                         this._DataGridView.CurrentCell = r.Cells[0];
-                        Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Le fichier existe déjà :", "The file already exists:", "The file already exists:") + " " + name + " " + target);
+                        TorlevikUi.Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Le fichier existe déjà :", "The file already exists:", "The file already exists:") + " " + name + " " + target);
                         return;
                     }
                 }
@@ -429,7 +429,7 @@ namespace CalriVia
                 r["DT_RECIPIENT_CONTENT"] = Api.AddBS(r["DT_RECIPIENT_CONTENT"].ToString());
             }
 
-            using (MercatorSqlConnection cn = new MercatorSqlConnection(Globals.RepData, true))
+            using (TorlevikSqlConnection cn = new TorlevikSqlConnection(Globals.RepData, true))
             {
                 // Nothing is saved and the form stays open when no connection could be opened.
                 if (cn.Connection == null) return;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using ElreRex.Editor;
+using ElreRex.Syntax.Parsers;
 
 namespace ElreRex._ForExternals
 {
@@ -10,7 +11,7 @@ namespace ElreRex._ForExternals
     /// designer, so it opens as code. The constructor sets every property itself.
     /// </summary>
     [System.ComponentModel.DesignerCategory("")]
-    public class CsEditor : SyntaxEdit, MercatorUi.Interfaces.IEditor, MercatorUi.Interfaces.IControl
+    public class CsEditor : SyntaxEdit, TorlevikUi.Interfaces.IEditor, TorlevikUi.Interfaces.IControl
     {
         /// <summary>
         /// Builds a ready-to-use C# editor. A wait window stays on screen while the lexer is set
@@ -18,10 +19,10 @@ namespace ElreRex._ForExternals
         /// </summary>
         public CsEditor()
         {
-            // The message is chosen by MercatorUi.Globals.Langue from three fixed variants. It
+            // The message is chosen by TorlevikUi.Globals.Langue from three fixed variants. It
             // must appear before the lexer work below, or the user sees no feedback during the
             // slow part.
-            MercatorUi.Wait.WaitStatic.WaitWindow(MercatorUi._Divers.Iif_langue(MercatorUi.Globals.Langue, "Please wait...\r\nPlease be patient...", "Veuillez patienter...\r\nVeuillez être patient...", "Attendere prego...\r\nAbbia pazienza..."));
+            TorlevikUi.Wait.WaitStatic.WaitWindow(TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "Please wait...\r\nPlease be patient...", "Veuillez patienter...\r\nVeuillez être patient...", "Attendere prego...\r\nAbbia pazienza..."));
             this.BackColor = System.Drawing.SystemColors.Window;
             this.Cursor = System.Windows.Forms.Cursors.IBeam;
             // The size is in points. The gutter width set further down is in pixels and does not
@@ -49,7 +50,7 @@ namespace ElreRex._ForExternals
 
             // Closes the wait window opened at the start. This only runs if the steps above return
             // normally.
-            MercatorUi.Wait.WaitStatic.WaitClear();
+            TorlevikUi.Wait.WaitStatic.WaitClear();
             // The handler is attached last, so nothing drawn during construction gets the custom
             // styling.
             CustomDraw += OnCustomDraw;
@@ -71,14 +72,14 @@ namespace ElreRex._ForExternals
         }
 
 
-        #region MercatorUi.Interfaces.IEditor
+        #region TorlevikUi.Interfaces.IEditor
 
         /// <summary>
         /// The members in this region are explicit interface implementations, so callers reach them
         /// only through an IControl reference. Each one calls the base member, so it behaves
         /// exactly like the inherited Control member.
         /// </summary>
-        void MercatorUi.Interfaces.IControl.ResetBindings()
+        void TorlevikUi.Interfaces.IControl.ResetBindings()
         {
             base.ResetBindings();
         }
@@ -86,83 +87,83 @@ namespace ElreRex._ForExternals
         /// Runs the delegate on the control's UI thread through the inherited BeginInvoke. The
         /// control's handle must already exist.
         /// </summary>
-        IAsyncResult MercatorUi.Interfaces.IControl.BeginInvoke(Delegate method)
+        IAsyncResult TorlevikUi.Interfaces.IControl.BeginInvoke(Delegate method)
         {
             return base.BeginInvoke(method);
         }
-        void MercatorUi.Interfaces.IControl.BringToFront()
+        void TorlevikUi.Interfaces.IControl.BringToFront()
         {
             base.BringToFront();
         }
-        bool MercatorUi.Interfaces.IControl.Contains(Control ctl)
+        bool TorlevikUi.Interfaces.IControl.Contains(Control ctl)
         {
             return base.Contains(ctl);
         }
-        Graphics MercatorUi.Interfaces.IControl.CreateGraphics()
+        Graphics TorlevikUi.Interfaces.IControl.CreateGraphics()
         {
             return base.CreateGraphics();
         }
-        void MercatorUi.Interfaces.IControl.CreateControl()
+        void TorlevikUi.Interfaces.IControl.CreateControl()
         {
             base.CreateControl();
         }
-        DragDropEffects MercatorUi.Interfaces.IControl.DoDragDrop(object data, DragDropEffects allowedEffects)
+        DragDropEffects TorlevikUi.Interfaces.IControl.DoDragDrop(object data, DragDropEffects allowedEffects)
         {
             return base.DoDragDrop(data, allowedEffects);
         }
-        void MercatorUi.Interfaces.IControl.DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
+        void TorlevikUi.Interfaces.IControl.DrawToBitmap(Bitmap bitmap, Rectangle targetBounds)
         {
             base.DrawToBitmap(bitmap, targetBounds);
         }
-        Form MercatorUi.Interfaces.IControl.FindForm()
+        Form TorlevikUi.Interfaces.IControl.FindForm()
         {
             return base.FindForm();
         }
-        bool MercatorUi.Interfaces.IControl.Focus()
+        bool TorlevikUi.Interfaces.IControl.Focus()
         {
             return base.Focus();
         }
-        Control MercatorUi.Interfaces.IControl.GetChildAtPoint(Point pt, GetChildAtPointSkip skipValue)
+        Control TorlevikUi.Interfaces.IControl.GetChildAtPoint(Point pt, GetChildAtPointSkip skipValue)
         {
             return base.GetChildAtPoint(pt, skipValue);
         }
-        Control MercatorUi.Interfaces.IControl.GetChildAtPoint(Point pt)
+        Control TorlevikUi.Interfaces.IControl.GetChildAtPoint(Point pt)
         {
             return base.GetChildAtPoint(pt);
         }
-        IContainerControl MercatorUi.Interfaces.IControl.GetContainerControl()
+        IContainerControl TorlevikUi.Interfaces.IControl.GetContainerControl()
         {
             return base.GetContainerControl();
         }
-        Control MercatorUi.Interfaces.IControl.GetNextControl(Control ctl, bool forward)
+        Control TorlevikUi.Interfaces.IControl.GetNextControl(Control ctl, bool forward)
         {
             return base.GetNextControl(ctl, forward);
         }
-        void MercatorUi.Interfaces.IControl.Hide()
+        void TorlevikUi.Interfaces.IControl.Hide()
         {
             base.Hide();
         }
-        void MercatorUi.Interfaces.IControl.Invalidate(Region region)
+        void TorlevikUi.Interfaces.IControl.Invalidate(Region region)
         {
             base.Invalidate(region);
         }
-        void MercatorUi.Interfaces.IControl.Invalidate(Region region, bool invalidateChildren)
+        void TorlevikUi.Interfaces.IControl.Invalidate(Region region, bool invalidateChildren)
         {
             base.Invalidate(region, invalidateChildren);
         }
-        void MercatorUi.Interfaces.IControl.Invalidate()
+        void TorlevikUi.Interfaces.IControl.Invalidate()
         {
             base.Invalidate();
         }
-        void MercatorUi.Interfaces.IControl.Invalidate(bool invalidateChildren)
+        void TorlevikUi.Interfaces.IControl.Invalidate(bool invalidateChildren)
         {
             base.Invalidate(invalidateChildren);
         }
-        void MercatorUi.Interfaces.IControl.Invalidate(Rectangle rc)
+        void TorlevikUi.Interfaces.IControl.Invalidate(Rectangle rc)
         {
             base.Invalidate(rc);
         }
-        void MercatorUi.Interfaces.IControl.Invalidate(Rectangle rc, bool invalidateChildren)
+        void TorlevikUi.Interfaces.IControl.Invalidate(Rectangle rc, bool invalidateChildren)
         {
             base.Invalidate(rc, invalidateChildren);
         }
@@ -170,31 +171,31 @@ namespace ElreRex._ForExternals
         /// Runs synchronously on the UI thread through the inherited Invoke. As with BeginInvoke,
         /// the handle must exist.
         /// </summary>
-        object MercatorUi.Interfaces.IControl.Invoke(Delegate method)
+        object TorlevikUi.Interfaces.IControl.Invoke(Delegate method)
         {
             return base.Invoke(method);
         }
-        void MercatorUi.Interfaces.IControl.PerformLayout()
+        void TorlevikUi.Interfaces.IControl.PerformLayout()
         {
             base.PerformLayout();
         }
-        void MercatorUi.Interfaces.IControl.PerformLayout(Control affectedControl, string affectedProperty)
+        void TorlevikUi.Interfaces.IControl.PerformLayout(Control affectedControl, string affectedProperty)
         {
             base.PerformLayout(affectedControl, affectedProperty);
         }
-        Point MercatorUi.Interfaces.IControl.PointToClient(Point p)
+        Point TorlevikUi.Interfaces.IControl.PointToClient(Point p)
         {
             return base.PointToClient(p);
         }
-        Point MercatorUi.Interfaces.IControl.PointToScreen(Point p)
+        Point TorlevikUi.Interfaces.IControl.PointToScreen(Point p)
         {
             return base.PointToScreen(p);
         }
-        Rectangle MercatorUi.Interfaces.IControl.RectangleToClient(Rectangle r)
+        Rectangle TorlevikUi.Interfaces.IControl.RectangleToClient(Rectangle r)
         {
             return base.RectangleToClient(r);
         }
-        Rectangle MercatorUi.Interfaces.IControl.RectangleToScreen(Rectangle r)
+        Rectangle TorlevikUi.Interfaces.IControl.RectangleToScreen(Rectangle r)
         {
             return base.RectangleToScreen(r);
         }
@@ -202,59 +203,59 @@ namespace ElreRex._ForExternals
         /// ResumeLayout must be paired with an earlier SuspendLayout call made through this
         /// interface or on the control directly.
         /// </summary>
-        void MercatorUi.Interfaces.IControl.ResumeLayout()
+        void TorlevikUi.Interfaces.IControl.ResumeLayout()
         {
             base.ResumeLayout();
         }
-        void MercatorUi.Interfaces.IControl.ResumeLayout(bool performLayout)
+        void TorlevikUi.Interfaces.IControl.ResumeLayout(bool performLayout)
         {
             base.ResumeLayout(performLayout);
         }
-        void MercatorUi.Interfaces.IControl.Scale(SizeF ratio)
+        void TorlevikUi.Interfaces.IControl.Scale(SizeF ratio)
         {
             base.Scale(ratio);
         }
-        void MercatorUi.Interfaces.IControl.Select()
+        void TorlevikUi.Interfaces.IControl.Select()
         {
             base.Select();
         }
-        bool MercatorUi.Interfaces.IControl.SelectNextControl(Control ctl, bool forward, bool tabStopOnly, bool nested, bool wrap)
+        bool TorlevikUi.Interfaces.IControl.SelectNextControl(Control ctl, bool forward, bool tabStopOnly, bool nested, bool wrap)
         {
             return base.SelectNextControl(ctl, forward, tabStopOnly, nested, wrap);
         }
-        void MercatorUi.Interfaces.IControl.SendToBack()
+        void TorlevikUi.Interfaces.IControl.SendToBack()
         {
             base.SendToBack();
         }
-        void MercatorUi.Interfaces.IControl.SetBounds(int x, int y, int width, int height)
+        void TorlevikUi.Interfaces.IControl.SetBounds(int x, int y, int width, int height)
         {
             base.SetBounds(x, y, width, height);
         }
-        void MercatorUi.Interfaces.IControl.SetBounds(int x, int y, int width, int height, BoundsSpecified specified)
+        void TorlevikUi.Interfaces.IControl.SetBounds(int x, int y, int width, int height, BoundsSpecified specified)
         {
             base.SetBounds(x, y, width, height, specified);
         }
-        void MercatorUi.Interfaces.IControl.Show()
+        void TorlevikUi.Interfaces.IControl.Show()
         {
             base.Show();
         }
         /// <summary>
         /// Each call must be balanced by a ResumeLayout call, or layout stays suspended.
         /// </summary>
-        void MercatorUi.Interfaces.IControl.SuspendLayout()
+        void TorlevikUi.Interfaces.IControl.SuspendLayout()
         {
             base.SuspendLayout();
         }
-        void MercatorUi.Interfaces.IControl.Update()
+        void TorlevikUi.Interfaces.IControl.Update()
         {
             base.Update();
         }
-        void MercatorUi.Interfaces.IControl.ResetImeMode()
+        void TorlevikUi.Interfaces.IControl.ResetImeMode()
         {
             base.ResetImeMode();
         }
 
-        string MercatorUi.Interfaces.IControl.AccessibleDefaultActionDescription
+        string TorlevikUi.Interfaces.IControl.AccessibleDefaultActionDescription
         {
             get
             {
@@ -265,7 +266,7 @@ namespace ElreRex._ForExternals
                 base.AccessibleDefaultActionDescription = value;
             }
         }
-        string MercatorUi.Interfaces.IControl.AccessibleDescription
+        string TorlevikUi.Interfaces.IControl.AccessibleDescription
         {
             get
             {
@@ -276,7 +277,7 @@ namespace ElreRex._ForExternals
                 base.AccessibleDescription = value;
             }
         }
-        string MercatorUi.Interfaces.IControl.AccessibleName
+        string TorlevikUi.Interfaces.IControl.AccessibleName
         {
             get
             {
@@ -287,7 +288,7 @@ namespace ElreRex._ForExternals
                 base.AccessibleName = value;
             }
         }
-        AccessibleRole MercatorUi.Interfaces.IControl.AccessibleRole
+        AccessibleRole TorlevikUi.Interfaces.IControl.AccessibleRole
         {
             get
             {
@@ -298,7 +299,7 @@ namespace ElreRex._ForExternals
                 base.AccessibleRole = value;
             }
         }
-        int MercatorUi.Interfaces.IControl.Bottom
+        int TorlevikUi.Interfaces.IControl.Bottom
         {
             get
             {
@@ -309,21 +310,21 @@ namespace ElreRex._ForExternals
         /// The interface exposes Bounds as set-only. Callers read the position and size through
         /// Location, Size, Left, Top, Right and Bottom instead.
         /// </summary>
-        Rectangle MercatorUi.Interfaces.IControl.Bounds
+        Rectangle TorlevikUi.Interfaces.IControl.Bounds
         {
             set
             {
                 base.Bounds = value;
             }
         }
-        bool MercatorUi.Interfaces.IControl.CanFocus
+        bool TorlevikUi.Interfaces.IControl.CanFocus
         {
             get
             {
                 return base.CanFocus;
             }
         }
-        bool MercatorUi.Interfaces.IControl.CanSelect
+        bool TorlevikUi.Interfaces.IControl.CanSelect
         {
             get
             {
@@ -333,7 +334,7 @@ namespace ElreRex._ForExternals
         /// <summary>
         /// Setting this to true routes mouse input to this control until it is released.
         /// </summary>
-        bool MercatorUi.Interfaces.IControl.Capture
+        bool TorlevikUi.Interfaces.IControl.Capture
         {
             get
             {
@@ -344,7 +345,7 @@ namespace ElreRex._ForExternals
                 base.Capture = value;
             }
         }
-        bool MercatorUi.Interfaces.IControl.CausesValidation
+        bool TorlevikUi.Interfaces.IControl.CausesValidation
         {
             get
             {
@@ -355,14 +356,14 @@ namespace ElreRex._ForExternals
                 base.CausesValidation = value;
             }
         }
-        Rectangle MercatorUi.Interfaces.IControl.ClientRectangle
+        Rectangle TorlevikUi.Interfaces.IControl.ClientRectangle
         {
             get
             {
                 return base.ClientRectangle;
             }
         }
-        Size MercatorUi.Interfaces.IControl.ClientSize
+        Size TorlevikUi.Interfaces.IControl.ClientSize
         {
             get
             {
@@ -373,14 +374,14 @@ namespace ElreRex._ForExternals
                 base.ClientSize = value;
             }
         }
-        string MercatorUi.Interfaces.IControl.CompanyName
+        string TorlevikUi.Interfaces.IControl.CompanyName
         {
             get
             {
                 return base.CompanyName;
             }
         }
-        bool MercatorUi.Interfaces.IControl.ContainsFocus
+        bool TorlevikUi.Interfaces.IControl.ContainsFocus
         {
             get
             {
@@ -391,21 +392,21 @@ namespace ElreRex._ForExternals
         /// This returns the live child collection, so changes made through it affect the control
         /// directly.
         /// </summary>
-        Control.ControlCollection MercatorUi.Interfaces.IControl.Controls
+        Control.ControlCollection TorlevikUi.Interfaces.IControl.Controls
         {
             get
             {
                 return base.Controls;
             }
         }
-        bool MercatorUi.Interfaces.IControl.Created
+        bool TorlevikUi.Interfaces.IControl.Created
         {
             get
             {
                 return base.Created;
             }
         }
-        bool MercatorUi.Interfaces.IControl.IsDisposed
+        bool TorlevikUi.Interfaces.IControl.IsDisposed
         {
             get
             {
@@ -416,14 +417,14 @@ namespace ElreRex._ForExternals
         /// This is true only while the control is being disposed. IsDisposed tells whether disposal
         /// has finished.
         /// </summary>
-        bool MercatorUi.Interfaces.IControl.Disposing
+        bool TorlevikUi.Interfaces.IControl.Disposing
         {
             get
             {
                 return base.Disposing;
             }
         }
-        bool MercatorUi.Interfaces.IControl.Enabled
+        bool TorlevikUi.Interfaces.IControl.Enabled
         {
             get
             {
@@ -434,14 +435,14 @@ namespace ElreRex._ForExternals
                 base.Enabled = value;
             }
         }
-        bool MercatorUi.Interfaces.IControl.HasChildren
+        bool TorlevikUi.Interfaces.IControl.HasChildren
         {
             get
             {
                 return base.HasChildren;
             }
         }
-        int MercatorUi.Interfaces.IControl.Height
+        int TorlevikUi.Interfaces.IControl.Height
         {
             get
             {
@@ -452,14 +453,14 @@ namespace ElreRex._ForExternals
                 base.Height = value;
             }
         }
-        bool MercatorUi.Interfaces.IControl.IsHandleCreated
+        bool TorlevikUi.Interfaces.IControl.IsHandleCreated
         {
             get
             {
                 return base.IsHandleCreated;
             }
         }
-        bool MercatorUi.Interfaces.IControl.IsAccessible
+        bool TorlevikUi.Interfaces.IControl.IsAccessible
         {
             get
             {
@@ -470,14 +471,14 @@ namespace ElreRex._ForExternals
                 base.IsAccessible = value;
             }
         }
-        bool MercatorUi.Interfaces.IControl.IsMirrored
+        bool TorlevikUi.Interfaces.IControl.IsMirrored
         {
             get
             {
                 return base.IsMirrored;
             }
         }
-        int MercatorUi.Interfaces.IControl.Left
+        int TorlevikUi.Interfaces.IControl.Left
         {
             get
             {
@@ -488,7 +489,7 @@ namespace ElreRex._ForExternals
                 base.Left = value;
             }
         }
-        Point MercatorUi.Interfaces.IControl.Location
+        Point TorlevikUi.Interfaces.IControl.Location
         {
             get
             {
@@ -499,7 +500,7 @@ namespace ElreRex._ForExternals
                 base.Location = value;
             }
         }
-        Padding MercatorUi.Interfaces.IControl.Margin
+        Padding TorlevikUi.Interfaces.IControl.Margin
         {
             get
             {
@@ -510,7 +511,7 @@ namespace ElreRex._ForExternals
                 base.Margin = value;
             }
         }
-        string MercatorUi.Interfaces.IControl.Name
+        string TorlevikUi.Interfaces.IControl.Name
         {
             get
             {
@@ -525,7 +526,7 @@ namespace ElreRex._ForExternals
         /// Setting Parent moves the control into another container, or removes it from its
         /// container when the value is null.
         /// </summary>
-        Control MercatorUi.Interfaces.IControl.Parent
+        Control TorlevikUi.Interfaces.IControl.Parent
         {
             get
             {
@@ -536,28 +537,28 @@ namespace ElreRex._ForExternals
                 base.Parent = value;
             }
         }
-        string MercatorUi.Interfaces.IControl.ProductName
+        string TorlevikUi.Interfaces.IControl.ProductName
         {
             get
             {
                 return base.ProductName;
             }
         }
-        string MercatorUi.Interfaces.IControl.ProductVersion
+        string TorlevikUi.Interfaces.IControl.ProductVersion
         {
             get
             {
                 return base.ProductVersion;
             }
         }
-        bool MercatorUi.Interfaces.IControl.RecreatingHandle
+        bool TorlevikUi.Interfaces.IControl.RecreatingHandle
         {
             get
             {
                 return base.RecreatingHandle;
             }
         }
-        Region MercatorUi.Interfaces.IControl.Region
+        Region TorlevikUi.Interfaces.IControl.Region
         {
             get
             {
@@ -568,14 +569,14 @@ namespace ElreRex._ForExternals
                 base.Region = value;
             }
         }
-        int MercatorUi.Interfaces.IControl.Right
+        int TorlevikUi.Interfaces.IControl.Right
         {
             get
             {
                 return base.Right;
             }
         }
-        Size MercatorUi.Interfaces.IControl.Size
+        Size TorlevikUi.Interfaces.IControl.Size
         {
             get
             {
@@ -586,7 +587,7 @@ namespace ElreRex._ForExternals
                 base.Size = value;
             }
         }
-        int MercatorUi.Interfaces.IControl.TabIndex
+        int TorlevikUi.Interfaces.IControl.TabIndex
         {
             get
             {
@@ -597,7 +598,7 @@ namespace ElreRex._ForExternals
                 base.TabIndex = value;
             }
         }
-        bool MercatorUi.Interfaces.IControl.TabStop
+        bool TorlevikUi.Interfaces.IControl.TabStop
         {
             get
             {
@@ -611,7 +612,7 @@ namespace ElreRex._ForExternals
         /// <summary>
         /// Tag is free for the host to use. This class never reads it.
         /// </summary>
-        object MercatorUi.Interfaces.IControl.Tag
+        object TorlevikUi.Interfaces.IControl.Tag
         {
             get
             {
@@ -622,7 +623,7 @@ namespace ElreRex._ForExternals
                 base.Tag = value;
             }
         }
-        int MercatorUi.Interfaces.IControl.Top
+        int TorlevikUi.Interfaces.IControl.Top
         {
             get
             {
@@ -633,14 +634,14 @@ namespace ElreRex._ForExternals
                 base.Top = value;
             }
         }
-        Control MercatorUi.Interfaces.IControl.TopLevelControl
+        Control TorlevikUi.Interfaces.IControl.TopLevelControl
         {
             get
             {
                 return base.TopLevelControl;
             }
         }
-        bool MercatorUi.Interfaces.IControl.UseWaitCursor
+        bool TorlevikUi.Interfaces.IControl.UseWaitCursor
         {
             get
             {
@@ -651,7 +652,7 @@ namespace ElreRex._ForExternals
                 base.UseWaitCursor = value;
             }
         }
-        bool MercatorUi.Interfaces.IControl.Visible
+        bool TorlevikUi.Interfaces.IControl.Visible
         {
             get
             {
@@ -662,7 +663,7 @@ namespace ElreRex._ForExternals
                 base.Visible = value;
             }
         }
-        int MercatorUi.Interfaces.IControl.Width
+        int TorlevikUi.Interfaces.IControl.Width
         {
             get
             {
@@ -673,14 +674,14 @@ namespace ElreRex._ForExternals
                 base.Width = value;
             }
         }
-        Size MercatorUi.Interfaces.IControl.PreferredSize
+        Size TorlevikUi.Interfaces.IControl.PreferredSize
         {
             get
             {
                 return base.PreferredSize;
             }
         }
-        Padding MercatorUi.Interfaces.IControl.Padding
+        Padding TorlevikUi.Interfaces.IControl.Padding
         {
             get
             {
@@ -691,7 +692,7 @@ namespace ElreRex._ForExternals
                 base.Padding = value;
             }
         }
-        ImeMode MercatorUi.Interfaces.IControl.ImeMode
+        ImeMode TorlevikUi.Interfaces.IControl.ImeMode
         {
             get
             {
@@ -707,7 +708,7 @@ namespace ElreRex._ForExternals
         /// The interface events forward subscriptions to the inherited events. A handler added here
         /// must be removed here, or through the base event, using the same delegate instance.
         /// </summary>
-        event EventHandler MercatorUi.Interfaces.IControl.AutoSizeChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.AutoSizeChanged
         {
             add
             {
@@ -718,7 +719,7 @@ namespace ElreRex._ForExternals
                 base.AutoSizeChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.BackColorChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.BackColorChanged
         {
             add
             {
@@ -729,7 +730,7 @@ namespace ElreRex._ForExternals
                 base.BackColorChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.BackgroundImageChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.BackgroundImageChanged
         {
             add
             {
@@ -740,7 +741,7 @@ namespace ElreRex._ForExternals
                 base.BackgroundImageChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.BackgroundImageLayoutChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.BackgroundImageLayoutChanged
         {
             add
             {
@@ -751,7 +752,7 @@ namespace ElreRex._ForExternals
                 base.BackgroundImageLayoutChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.BindingContextChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.BindingContextChanged
         {
             add
             {
@@ -762,7 +763,7 @@ namespace ElreRex._ForExternals
                 base.BindingContextChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.CausesValidationChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.CausesValidationChanged
         {
             add
             {
@@ -773,7 +774,7 @@ namespace ElreRex._ForExternals
                 base.CausesValidationChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.ClientSizeChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.ClientSizeChanged
         {
             add
             {
@@ -784,7 +785,7 @@ namespace ElreRex._ForExternals
                 base.ClientSizeChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.ContextMenuChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.ContextMenuChanged
         {
             add
             {
@@ -795,7 +796,7 @@ namespace ElreRex._ForExternals
                 base.ContextMenuChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.ContextMenuStripChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.ContextMenuStripChanged
         {
             add
             {
@@ -806,7 +807,7 @@ namespace ElreRex._ForExternals
                 base.ContextMenuStripChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.CursorChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.CursorChanged
         {
             add
             {
@@ -817,7 +818,7 @@ namespace ElreRex._ForExternals
                 base.CursorChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.DockChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.DockChanged
         {
             add
             {
@@ -828,7 +829,7 @@ namespace ElreRex._ForExternals
                 base.DockChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.EnabledChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.EnabledChanged
         {
             add
             {
@@ -839,7 +840,7 @@ namespace ElreRex._ForExternals
                 base.EnabledChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.FontChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.FontChanged
         {
             add
             {
@@ -850,7 +851,7 @@ namespace ElreRex._ForExternals
                 base.FontChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.ForeColorChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.ForeColorChanged
         {
             add
             {
@@ -861,7 +862,7 @@ namespace ElreRex._ForExternals
                 base.ForeColorChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.LocationChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.LocationChanged
         {
             add
             {
@@ -872,7 +873,7 @@ namespace ElreRex._ForExternals
                 base.LocationChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.MarginChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.MarginChanged
         {
             add
             {
@@ -883,7 +884,7 @@ namespace ElreRex._ForExternals
                 base.MarginChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.RegionChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.RegionChanged
         {
             add
             {
@@ -894,7 +895,7 @@ namespace ElreRex._ForExternals
                 base.RegionChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.RightToLeftChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.RightToLeftChanged
         {
             add
             {
@@ -905,7 +906,7 @@ namespace ElreRex._ForExternals
                 base.RightToLeftChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.SizeChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.SizeChanged
         {
             add
             {
@@ -916,7 +917,7 @@ namespace ElreRex._ForExternals
                 base.SizeChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.TabIndexChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.TabIndexChanged
         {
             add
             {
@@ -927,7 +928,7 @@ namespace ElreRex._ForExternals
                 base.TabIndexChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.TabStopChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.TabStopChanged
         {
             add
             {
@@ -938,7 +939,7 @@ namespace ElreRex._ForExternals
                 base.TabStopChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.TextChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.TextChanged
         {
             add
             {
@@ -949,7 +950,7 @@ namespace ElreRex._ForExternals
                 base.TextChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.VisibleChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.VisibleChanged
         {
             add
             {
@@ -960,7 +961,7 @@ namespace ElreRex._ForExternals
                 base.VisibleChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.Click
+        event EventHandler TorlevikUi.Interfaces.IControl.Click
         {
             add
             {
@@ -971,7 +972,7 @@ namespace ElreRex._ForExternals
                 base.Click -= value;
             }
         }
-        event ControlEventHandler MercatorUi.Interfaces.IControl.ControlAdded
+        event ControlEventHandler TorlevikUi.Interfaces.IControl.ControlAdded
         {
             add
             {
@@ -982,7 +983,7 @@ namespace ElreRex._ForExternals
                 base.ControlAdded -= value;
             }
         }
-        event ControlEventHandler MercatorUi.Interfaces.IControl.ControlRemoved
+        event ControlEventHandler TorlevikUi.Interfaces.IControl.ControlRemoved
         {
             add
             {
@@ -993,7 +994,7 @@ namespace ElreRex._ForExternals
                 base.ControlRemoved -= value;
             }
         }
-        event DragEventHandler MercatorUi.Interfaces.IControl.DragDrop
+        event DragEventHandler TorlevikUi.Interfaces.IControl.DragDrop
         {
             add
             {
@@ -1004,7 +1005,7 @@ namespace ElreRex._ForExternals
                 base.DragDrop -= value;
             }
         }
-        event DragEventHandler MercatorUi.Interfaces.IControl.DragEnter
+        event DragEventHandler TorlevikUi.Interfaces.IControl.DragEnter
         {
             add
             {
@@ -1015,7 +1016,7 @@ namespace ElreRex._ForExternals
                 base.DragEnter -= value;
             }
         }
-        event DragEventHandler MercatorUi.Interfaces.IControl.DragOver
+        event DragEventHandler TorlevikUi.Interfaces.IControl.DragOver
         {
             add
             {
@@ -1026,7 +1027,7 @@ namespace ElreRex._ForExternals
                 base.DragOver -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.DragLeave
+        event EventHandler TorlevikUi.Interfaces.IControl.DragLeave
         {
             add
             {
@@ -1037,7 +1038,7 @@ namespace ElreRex._ForExternals
                 base.DragLeave -= value;
             }
         }
-        event GiveFeedbackEventHandler MercatorUi.Interfaces.IControl.GiveFeedback
+        event GiveFeedbackEventHandler TorlevikUi.Interfaces.IControl.GiveFeedback
         {
             add
             {
@@ -1048,7 +1049,7 @@ namespace ElreRex._ForExternals
                 base.GiveFeedback -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.HandleCreated
+        event EventHandler TorlevikUi.Interfaces.IControl.HandleCreated
         {
             add
             {
@@ -1059,7 +1060,7 @@ namespace ElreRex._ForExternals
                 base.HandleCreated -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.HandleDestroyed
+        event EventHandler TorlevikUi.Interfaces.IControl.HandleDestroyed
         {
             add
             {
@@ -1070,7 +1071,7 @@ namespace ElreRex._ForExternals
                 base.HandleDestroyed -= value;
             }
         }
-        event HelpEventHandler MercatorUi.Interfaces.IControl.HelpRequested
+        event HelpEventHandler TorlevikUi.Interfaces.IControl.HelpRequested
         {
             add
             {
@@ -1081,7 +1082,7 @@ namespace ElreRex._ForExternals
                 base.HelpRequested -= value;
             }
         }
-        event InvalidateEventHandler MercatorUi.Interfaces.IControl.Invalidated
+        event InvalidateEventHandler TorlevikUi.Interfaces.IControl.Invalidated
         {
             add
             {
@@ -1092,7 +1093,7 @@ namespace ElreRex._ForExternals
                 base.Invalidated -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.PaddingChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.PaddingChanged
         {
             add
             {
@@ -1107,7 +1108,7 @@ namespace ElreRex._ForExternals
         /// Paint handlers run after the control has painted itself. Keyword styling happens
         /// earlier, in OnCustomDraw.
         /// </summary>
-        event PaintEventHandler MercatorUi.Interfaces.IControl.Paint
+        event PaintEventHandler TorlevikUi.Interfaces.IControl.Paint
         {
             add
             {
@@ -1118,7 +1119,7 @@ namespace ElreRex._ForExternals
                 base.Paint -= value;
             }
         }
-        event QueryContinueDragEventHandler MercatorUi.Interfaces.IControl.QueryContinueDrag
+        event QueryContinueDragEventHandler TorlevikUi.Interfaces.IControl.QueryContinueDrag
         {
             add
             {
@@ -1129,7 +1130,7 @@ namespace ElreRex._ForExternals
                 base.QueryContinueDrag -= value;
             }
         }
-        event QueryAccessibilityHelpEventHandler MercatorUi.Interfaces.IControl.QueryAccessibilityHelp
+        event QueryAccessibilityHelpEventHandler TorlevikUi.Interfaces.IControl.QueryAccessibilityHelp
         {
             add
             {
@@ -1140,7 +1141,7 @@ namespace ElreRex._ForExternals
                 base.QueryAccessibilityHelp -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.DoubleClick
+        event EventHandler TorlevikUi.Interfaces.IControl.DoubleClick
         {
             add
             {
@@ -1151,7 +1152,7 @@ namespace ElreRex._ForExternals
                 base.DoubleClick -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.Enter
+        event EventHandler TorlevikUi.Interfaces.IControl.Enter
         {
             add
             {
@@ -1162,7 +1163,7 @@ namespace ElreRex._ForExternals
                 base.Enter -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.GotFocus
+        event EventHandler TorlevikUi.Interfaces.IControl.GotFocus
         {
             add
             {
@@ -1173,7 +1174,7 @@ namespace ElreRex._ForExternals
                 base.GotFocus -= value;
             }
         }
-        event KeyEventHandler MercatorUi.Interfaces.IControl.KeyDown
+        event KeyEventHandler TorlevikUi.Interfaces.IControl.KeyDown
         {
             add
             {
@@ -1184,7 +1185,7 @@ namespace ElreRex._ForExternals
                 base.KeyDown -= value;
             }
         }
-        event KeyPressEventHandler MercatorUi.Interfaces.IControl.KeyPress
+        event KeyPressEventHandler TorlevikUi.Interfaces.IControl.KeyPress
         {
             add
             {
@@ -1195,7 +1196,7 @@ namespace ElreRex._ForExternals
                 base.KeyPress -= value;
             }
         }
-        event KeyEventHandler MercatorUi.Interfaces.IControl.KeyUp
+        event KeyEventHandler TorlevikUi.Interfaces.IControl.KeyUp
         {
             add
             {
@@ -1206,7 +1207,7 @@ namespace ElreRex._ForExternals
                 base.KeyUp -= value;
             }
         }
-        event LayoutEventHandler MercatorUi.Interfaces.IControl.Layout
+        event LayoutEventHandler TorlevikUi.Interfaces.IControl.Layout
         {
             add
             {
@@ -1217,7 +1218,7 @@ namespace ElreRex._ForExternals
                 base.Layout -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.Leave
+        event EventHandler TorlevikUi.Interfaces.IControl.Leave
         {
             add
             {
@@ -1228,7 +1229,7 @@ namespace ElreRex._ForExternals
                 base.Leave -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.LostFocus
+        event EventHandler TorlevikUi.Interfaces.IControl.LostFocus
         {
             add
             {
@@ -1239,7 +1240,7 @@ namespace ElreRex._ForExternals
                 base.LostFocus -= value;
             }
         }
-        event MouseEventHandler MercatorUi.Interfaces.IControl.MouseClick
+        event MouseEventHandler TorlevikUi.Interfaces.IControl.MouseClick
         {
             add
             {
@@ -1250,7 +1251,7 @@ namespace ElreRex._ForExternals
                 base.MouseClick -= value;
             }
         }
-        event MouseEventHandler MercatorUi.Interfaces.IControl.MouseDoubleClick
+        event MouseEventHandler TorlevikUi.Interfaces.IControl.MouseDoubleClick
         {
             add
             {
@@ -1261,7 +1262,7 @@ namespace ElreRex._ForExternals
                 base.MouseDoubleClick -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.MouseCaptureChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.MouseCaptureChanged
         {
             add
             {
@@ -1272,7 +1273,7 @@ namespace ElreRex._ForExternals
                 base.MouseCaptureChanged -= value;
             }
         }
-        event MouseEventHandler MercatorUi.Interfaces.IControl.MouseDown
+        event MouseEventHandler TorlevikUi.Interfaces.IControl.MouseDown
         {
             add
             {
@@ -1283,7 +1284,7 @@ namespace ElreRex._ForExternals
                 base.MouseDown -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.MouseEnter
+        event EventHandler TorlevikUi.Interfaces.IControl.MouseEnter
         {
             add
             {
@@ -1294,7 +1295,7 @@ namespace ElreRex._ForExternals
                 base.MouseEnter -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.MouseLeave
+        event EventHandler TorlevikUi.Interfaces.IControl.MouseLeave
         {
             add
             {
@@ -1305,7 +1306,7 @@ namespace ElreRex._ForExternals
                 base.MouseLeave -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.MouseHover
+        event EventHandler TorlevikUi.Interfaces.IControl.MouseHover
         {
             add
             {
@@ -1316,7 +1317,7 @@ namespace ElreRex._ForExternals
                 base.MouseHover -= value;
             }
         }
-        event MouseEventHandler MercatorUi.Interfaces.IControl.MouseMove
+        event MouseEventHandler TorlevikUi.Interfaces.IControl.MouseMove
         {
             add
             {
@@ -1327,7 +1328,7 @@ namespace ElreRex._ForExternals
                 base.MouseMove -= value;
             }
         }
-        event MouseEventHandler MercatorUi.Interfaces.IControl.MouseUp
+        event MouseEventHandler TorlevikUi.Interfaces.IControl.MouseUp
         {
             add
             {
@@ -1338,7 +1339,7 @@ namespace ElreRex._ForExternals
                 base.MouseUp -= value;
             }
         }
-        event MouseEventHandler MercatorUi.Interfaces.IControl.MouseWheel
+        event MouseEventHandler TorlevikUi.Interfaces.IControl.MouseWheel
         {
             add
             {
@@ -1349,7 +1350,7 @@ namespace ElreRex._ForExternals
                 base.MouseWheel -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.Move
+        event EventHandler TorlevikUi.Interfaces.IControl.Move
         {
             add
             {
@@ -1360,7 +1361,7 @@ namespace ElreRex._ForExternals
                 base.Move -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.Resize
+        event EventHandler TorlevikUi.Interfaces.IControl.Resize
         {
             add
             {
@@ -1371,7 +1372,7 @@ namespace ElreRex._ForExternals
                 base.Resize -= value;
             }
         }
-        event UICuesEventHandler MercatorUi.Interfaces.IControl.ChangeUICues
+        event UICuesEventHandler TorlevikUi.Interfaces.IControl.ChangeUICues
         {
             add
             {
@@ -1382,7 +1383,7 @@ namespace ElreRex._ForExternals
                 base.ChangeUICues -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.StyleChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.StyleChanged
         {
             add
             {
@@ -1393,7 +1394,7 @@ namespace ElreRex._ForExternals
                 base.StyleChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.SystemColorsChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.SystemColorsChanged
         {
             add
             {
@@ -1407,7 +1408,7 @@ namespace ElreRex._ForExternals
         /// <summary>
         /// A handler can set Cancel to keep focus in the editor while validation fails.
         /// </summary>
-        event System.ComponentModel.CancelEventHandler MercatorUi.Interfaces.IControl.Validating
+        event System.ComponentModel.CancelEventHandler TorlevikUi.Interfaces.IControl.Validating
         {
             add
             {
@@ -1418,7 +1419,7 @@ namespace ElreRex._ForExternals
                 base.Validating -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.Validated
+        event EventHandler TorlevikUi.Interfaces.IControl.Validated
         {
             add
             {
@@ -1429,7 +1430,7 @@ namespace ElreRex._ForExternals
                 base.Validated -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.ParentChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.ParentChanged
         {
             add
             {
@@ -1440,7 +1441,7 @@ namespace ElreRex._ForExternals
                 base.ParentChanged -= value;
             }
         }
-        event EventHandler MercatorUi.Interfaces.IControl.ImeModeChanged
+        event EventHandler TorlevikUi.Interfaces.IControl.ImeModeChanged
         {
             add
             {
@@ -1452,6 +1453,6 @@ namespace ElreRex._ForExternals
             }
         }
 
-        #endregion MercatorUi.Interfaces.IEditor
+        #endregion TorlevikUi.Interfaces.IEditor
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using MercatorUi.Interfaces;
+using TorlevikUi.Interfaces;
 using ElreRex.Syntax.Parsers;
 #pragma warning disable
 
@@ -15,7 +15,7 @@ namespace ElreRex._ForExternals {
         public SqlEditor() {
             // A wait window covers the setup work below, from loading the scheme to starting the
             // keyword worker. It is cleared further down, once that work has been queued.
-            MercatorUi.Wait.WaitStatic.WaitWindow(MercatorUi._Divers.Iif_langue(MercatorUi.Globals.Langue, "Ç", "", ""));
+            TorlevikUi.Wait.WaitStatic.WaitWindow(TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "Ç", "", ""));
             this.BackColor = System.Drawing.SystemColors.Window;
             this.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.Font = new System.Drawing.Font("ÇÏ_HIDDEN_STRINGÀƎƎ3Ü7!", 10f);
@@ -70,7 +70,7 @@ namespace ElreRex._ForExternals {
 
             // Clearing happens after the worker has been started but before it finishes. The wait
             // window therefore does not cover the background keyword colouring.
-            MercatorUi.Wait.WaitStatic.WaitClear();
+            TorlevikUi.Wait.WaitStatic.WaitClear();
 
             // The draw handler is attached last, after the lexer and scheme are in place. The
             // keyword restyling is thus only applied once tokens and styles exist to test against.

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ElreRex.Editor;
-using ElreRex.Externals;
 using TorlevikUi.Wait;
 using Torlevik.Lookup;
 

@@ -5,7 +5,7 @@ using System.Data;
 
 namespace Torlevik.Lookup
 {
-    class ColumnMappingForm : MercatorUi._BaseClasses.BaseForm2007
+    class ColumnMappingForm : TorlevikUi._BaseClasses.BaseForm2007
     {
         // Ce DataTable contient les informations sur les Field de Metadata
         private DataTable _sourceTable;
@@ -22,12 +22,12 @@ namespace Torlevik.Lookup
 
         // --- Code du Designer
         private System.ComponentModel.IContainer components;
-        private MercatorUi.GridPro.DataGridViewXPro gridFields;
-        private MercatorUi._BaseClasses.MercatorLabelX labelSourceTable;
-        private MercatorUi._BaseClasses.MercatorLabelX labelNewTable;
+        private TorlevikUi.GridPro.DataGridViewXPro gridFields;
+        private TorlevikUi._BaseClasses.TorlevikLabelX labelSourceTable;
+        private TorlevikUi._BaseClasses.TorlevikLabelX labelNewTable;
         private DevComponents.DotNetBar.ButtonX buttonCancel;
         private DevComponents.DotNetBar.ButtonX buttonOk;
-        private MercatorUi._BaseClasses.ComboBoxExReadOnly comboSourceTable;
+        private TorlevikUi._BaseClasses.ComboBoxExReadOnly comboSourceTable;
         internal DevComponents.DotNetBar.Controls.TextBoxX NameTextBox;
         // --- Fin Code du Designer
 
@@ -41,7 +41,7 @@ namespace Torlevik.Lookup
 
 			// Translations
 
-			buttonCancel.Text = MercatorApi.Api.Iif_langue(MercatorUi.Globals.Langue, 1);
+			buttonCancel.Text = TorlevikApi.Api.Iif_langue(TorlevikUi.Globals.Langue, 1);
 		}
 
 		//     Evenements de la form.
@@ -51,9 +51,12 @@ namespace Torlevik.Lookup
 		{
 			// Populate la combobox qui choisira le champ de jointure dans la table origine
 			string _txt = @"select NAME, NAME from SYSTABLECOLUMN where TABLE_NAME = '" +
-				          MercatorApi.Api.UnquoteSql(MercatorUi.Globals.DatabaseName) + @"'";
+				          TorlevikApi.Api.UnquoteSql(TorlevikUi.Globals.DatabaseName) + @"'";
 			
-			_lookupData = MercatorApi.Api.Zselect(MercatorUi.Globals.RepData, _txt);
+			// Tables[1]: the default join field, the first string field; Tables[2]: the string fields
+			_txt += @"; select min(NAME) from SYSTABLECOLUMN where TABLE_NAME = @table and (TYPE like '%char%' or TYPE like '%text%')" +
+			        @"; select NAME as TYPE from SYSTABLECOLUMN where TABLE_NAME = @table and (TYPE like '%char%' or TYPE like '%text%')";
+			_lookupData = TorlevikApi.Api.Zselect(TorlevikUi.Globals.RepData, _txt, new TorlevikApi.TorlevikSqlParam("table", TorlevikUi.Globals.DatabaseName));
 
 			// En cas d'erreur
 			if (_lookupData == null)
@@ -68,7 +71,7 @@ namespace Torlevik.Lookup
 
 			// Trailing padding is trimmed so that names compare equal to typed input and to the
 			// empty entries inserted below.
-			MercatorApi.Api.TrimEndDataSet(_lookupData);
+			TorlevikApi.Api.TrimEndDataSet(_lookupData);
 
 			// Insérer un élément vide en première position
 			DataRow _dr = _lookupData.Tables[0].NewRow();
@@ -141,13 +144,13 @@ namespace Torlevik.Lookup
 			// On rajoute les colonnes
 
 			// META
-			gridFields.Columns.Add("META", MercatorUi._Divers.Iif_langue(MercatorUi.Globals.Langue, "Meta", "Metadata", "Metadatos"));
+			gridFields.Columns.Add("META", TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "Meta", "Metadata", "Metadatos"));
 			gridFields.Columns["META"].Width = 150;
 			gridFields.Columns["META"].DataPropertyName = "META";
 			gridFields.Columns["META"].ReadOnly = true;
 
 			// SHAPETABLE_NOM
-			int i = gridFields.Columns.Add("SHAPETABLE_NOM", MercatorUi._Divers.Iif_langue(MercatorUi.Globals.Langue, "Field dans Shape", "Field à Shape", "Campo en Shape"));
+			int i = gridFields.Columns.Add("SHAPETABLE_NOM", TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "Field dans Shape", "Field à Shape", "Campo en Shape"));
 			gridFields.Columns["SHAPETABLE_NOM"].Width = 150;
 			gridFields.Columns["SHAPETABLE_NOM"].DataPropertyName = "SHAPETABLE_NOM";
 
@@ -159,7 +162,7 @@ namespace Torlevik.Lookup
 			var _cmb = new DevComponents.DotNetBar.Controls.DataGridViewComboBoxExColumn();
 
 			_cmb.Name = "FIELD_JOIN";
-			_cmb.HeaderText = MercatorUi._Divers.Iif_langue(MercatorUi.Globals.Langue, "Champ de jointure", "Champ de jointure", "Campo de vinculación");
+			_cmb.HeaderText = TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "Champ de jointure", "Champ de jointure", "Campo de vinculación");
 			_cmb.DataPropertyName = "FIELD_JOIN";
 
 			// Source des données
@@ -265,9 +268,9 @@ namespace Torlevik.Lookup
 			NameTextBox.Text = NameTextBox.Text.Trim();
 
 			// Vérifier qu'il y a un nom de table valide et que ce nom de table n'existe pas dans le répertoire
-			if (NameTextBox.Text == "" || _lookupData.Tables[0].Select(string.Format(@"NAME = '{0}'", MercatorApi.Api.UnquoteSql(NameTextBox.Text.ToUpper()))).Length > 0 || !IsValidFieldName(NameTextBox.Text))
+			if (NameTextBox.Text == "" || _lookupData.Tables[0].Select(string.Format(@"NAME = '{0}'", TorlevikApi.Api.UnquoteSql(NameTextBox.Text.ToUpper()))).Length > 0 || !IsValidFieldName(NameTextBox.Text))
 			{
-				MercatorUi._Divers.FocusError(NameTextBox);
+				TorlevikUi._Divers.FocusError(NameTextBox);
 				return;
 			}
 			
@@ -318,7 +321,7 @@ namespace Torlevik.Lookup
 					_sb.Append("\n" + _f);
 				}
 
-				MercatorUi.Dialogs.Stop(MercatorUi._Divers.Iif_langue(MercatorUi.Globals.Langue, "You cannot choose the same ShapeTable field:", "Vous ne pouvez pas choisir de mêmes noms de champs ShapeTable", "No se puede elegir los mismos nombres de campo de shapetable:").Replace("\n","<br>") + _sb.ToString());
+				TorlevikUi.Dialogs.Stop(TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "You cannot choose the same ShapeTable field:", "Vous ne pouvez pas choisir de mêmes noms de champs ShapeTable", "No se puede elegir los mismos nombres de campo de shapetable:").Replace("\n","<br>") + _sb.ToString());
 
 				return;
 			}
@@ -352,7 +355,7 @@ namespace Torlevik.Lookup
 						}
 						catch (Exception ex)
 						{
-							MercatorUi.Dialogs.Stop(_sourceTable.Columns[_i].ColumnName + " <- " + _fieldName + " : " + ex.Message);
+							TorlevikUi.Dialogs.Stop(_sourceTable.Columns[_i].ColumnName + " <- " + _fieldName + " : " + ex.Message);
 							return;
 						}
 					}
@@ -413,10 +416,10 @@ namespace Torlevik.Lookup
 			DataGridViewCellStyle _cellStyle = new DataGridViewCellStyle();
 			buttonCancel = new DevComponents.DotNetBar.ButtonX();
 			buttonOk = new DevComponents.DotNetBar.ButtonX();
-			gridFields = new MercatorUi.GridPro.DataGridViewXPro(components);
-			comboSourceTable = new MercatorUi._BaseClasses.ComboBoxExReadOnly();
-			labelSourceTable = new MercatorUi._BaseClasses.MercatorLabelX();
-			labelNewTable = new MercatorUi._BaseClasses.MercatorLabelX();
+			gridFields = new TorlevikUi.GridPro.DataGridViewXPro(components);
+			comboSourceTable = new TorlevikUi._BaseClasses.ComboBoxExReadOnly();
+			labelSourceTable = new TorlevikUi._BaseClasses.TorlevikLabelX();
+			labelNewTable = new TorlevikUi._BaseClasses.TorlevikLabelX();
 			NameTextBox = new DevComponents.DotNetBar.Controls.TextBoxX();
 			((System.ComponentModel.ISupportInitialize)gridFields).BeginInit();
 			SuspendLayout();

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ElreRex.Backends;
 using ElreRex.Common;
 using ElreRex.Editor;
-using TorlevikUi._Divers;
-using TorlevikUi.Forms;
+using static TorlevikUi._Divers;
 using TorlevikUi.Interfaces;
-using TorlevikUi.Misc;
-using TorlevikUi.UiToolkit;
 using Microsoft.Win32;
 
 namespace Torlevik.Lookup

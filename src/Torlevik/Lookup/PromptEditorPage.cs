@@ -4,21 +4,20 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using MercatorCompiler;
-using MercatorController;
+using TorlevikCompiler;
 using ElreRex;
 using ElreRex.Editor;
 using ElreRex.Syntax;
 using ElreRex.Syntax.Lexer;
 using ElreRex.Syntax.Parsers;
-using MercatorUi;
-using MercatorUi.Sig;
-using MercatorUi.GridPro;
-using MercatorUi._BaseClasses;
-using MercatorUi._Dialogs;
+using TorlevikUi;
+using TorlevikUi.Sig;
+using TorlevikUi.GridPro;
+using TorlevikUi._BaseClasses;
+using TorlevikUi._Dialogs;
 using System.ComponentModel;
 using System.Data.SqlClient;
-using MercatorApi;
+using TorlevikApi;
 using System.Globalization;
 using System.Reflection;
 using SyntaxEditorType = ElreRex._Divers.SyntaxEditorType;
@@ -47,7 +46,7 @@ namespace Torlevik.Lookup
         /// <summary>
         /// Connection pour les objets temporaires
         /// </summary>
-        internal MercatorSqlConnection sqlConnection;
+        internal TorlevikSqlConnection sqlConnection;
         /// <summary>
         /// Transaction pour les objets temporaires
         /// </summary>
@@ -75,8 +74,8 @@ namespace Torlevik.Lookup
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.SplitContainer splitContainer;
         internal ElreRex.Editor.SyntaxEdit editor;
-        internal MercatorUi._BaseClasses.SmallClose closeButton;
-        internal MercatorUi.GridPro.DataGridViewXPro dataGrid;
+        internal TorlevikUi._BaseClasses.SmallClose closeButton;
+        internal TorlevikUi.GridPro.DataGridViewXPro dataGrid;
         internal System.Windows.Forms.TextBox errorBox;
 
         /// <summary>
@@ -129,7 +128,7 @@ namespace Torlevik.Lookup
                     bool schemeLoaded = ((IImport)editor.Lexer.Scheme).LoadStream(schemeReader);
 
                     // Ouvrir une connection pour l'evaluation du code MS SQL
-                    sqlConnection = new MercatorSqlConnection(
+                    sqlConnection = new TorlevikSqlConnection(
                         Globals.RepData);
                     // A missing connection is only reported, and construction carries on with a
                     // page that cannot execute.
@@ -139,11 +138,11 @@ namespace Torlevik.Lookup
                     // one.
                     Api.CreateSqlTmpParam(sqlConnection.Connection);
                     nextTableItem = new System.Windows.Forms.ToolStripMenuItem(
-                        MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(96729), StringLookup.Get(96750), StringLookup.Get(96779)));
+                        TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(96729), StringLookup.Get(96750), StringLookup.Get(96779)));
                     nextTableItem.Name = StringLookup.Get(92356);
                     nextTableItem.Click += TableNavigationItem_Click;
                     previousTableItem = new System.Windows.Forms.ToolStripMenuItem(
-                        MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(96808), StringLookup.Get(96837), StringLookup.Get(96862)));
+                        TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(96808), StringLookup.Get(96837), StringLookup.Get(96862)));
                     previousTableItem.Name = StringLookup.Get(96895);
                     previousTableItem.Click += TableNavigationItem_Click;
                     // Each item is inserted at index 0, so the final order is next, previous,
@@ -224,7 +223,7 @@ namespace Torlevik.Lookup
 
                 case SyntaxEditorType.Xbase:
                     editor.Lexer = new Parser();
-                    StringReader xbaseReader = new StringReader(Resources2.mercatorxbase);
+                    StringReader xbaseReader = new StringReader(Resources2.torlevikxbase);
                     bool xbaseLoaded =
                         ((IImport)editor.Lexer.Scheme).LoadStream(
                             xbaseReader);
@@ -494,7 +493,7 @@ namespace Torlevik.Lookup
                         return
                             !Dialogs.AnswerYesNo(ex.Message +
                                                  StringLookup.Get(136) +
-                                                 MercatorUi._Divers.Iif_langue(Globals.Langue,
+                                                 TorlevikUi._Divers.Iif_langue(Globals.Langue,
                                                                                StringLookup.Get(92381),
                                                                                StringLookup.Get(92396),
                                                                                StringLookup.Get(92433)));
@@ -512,7 +511,7 @@ namespace Torlevik.Lookup
                         {
                             return
                                 !Dialogs.AnswerYesNo(
-                                    MercatorUi._Divers.Iif_langue(Globals.Langue,
+                                    TorlevikUi._Divers.Iif_langue(Globals.Langue,
                                                                   StringLookup.Get(92381),
                                                                   StringLookup.Get(92396),
                                                                   StringLookup.Get(92433)));
@@ -573,7 +572,7 @@ namespace Torlevik.Lookup
                                 {
                                     if (Dialogs.AnswerYesNo(
                                         string.Format(
-                                            MercatorUi._Divers.Iif_langue(
+                                            TorlevikUi._Divers.Iif_langue(
                                                 Globals.Langue,
                                                 StringLookup.Get(92762),
                                                 StringLookup.Get(92887),
@@ -584,7 +583,7 @@ namespace Torlevik.Lookup
                                     {
                                         if (Dialogs.AnswerOkCancel(
                                             string.Format(
-                                                MercatorUi._Divers.Iif_langue(
+                                                TorlevikUi._Divers.Iif_langue(
                                                     Globals.Langue,
                                                     StringLookup.Get(93129),
                                                     StringLookup.Get(93216),
@@ -670,7 +669,7 @@ namespace Torlevik.Lookup
                 fileName = Dialogs.GetFile(ElreRex._Divers.GetFileFilter(
                                                syntaxType),
                                            ElreRex._Divers.GetFileTitle(syntaxType), Globals.RepData, false,
-                                           Globals.Langue, Globals.MercatorVersion, "");
+                                           Globals.Langue, Globals.TorlevikVersion, "");
             if (Globals.VirtualUI != null)
                 if (syntaxType == SyntaxEditorType.Cs)
                     Globals.VirtualUI.StdDialogs = false;
@@ -693,7 +692,7 @@ namespace Torlevik.Lookup
                         sqlConnection.Connection.State != ConnectionState.Open)
                     {
                         sqlConnection =
-                            new MercatorSqlConnection(
+                            new TorlevikSqlConnection(
                                 Globals.RepData);
                         if (sqlConnection.Connection == null)
                             Dialogs.Stop(sqlConnection.LastError, FindForm());
@@ -739,7 +738,7 @@ namespace Torlevik.Lookup
                         syntaxType),
 
                     ElreRex._Divers.GetFileTitle(syntaxType),
-                    Globals.RepData, "", Globals.Langue, Globals.MercatorVersion, "");
+                    Globals.RepData, "", Globals.Langue, Globals.TorlevikVersion, "");
                 if (Globals.VirtualUI != null)
                     if (syntaxType == SyntaxEditorType.Cs)
                         Globals.VirtualUI.StdDialogs = false;
@@ -797,7 +796,7 @@ namespace Torlevik.Lookup
                 string name;
                 if (objectName == null)
                 {
-                    name = Dialogs.AskList(MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(15281), StringLookup.Get(15318), StringLookup.Get(15353)), "", Globals.Langue.ToString(), "", null, data.Tables[0], false, true);
+                    name = Dialogs.AskList(TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(15281), StringLookup.Get(15318), StringLookup.Get(15353)), "", Globals.Langue.ToString(), "", null, data.Tables[0], false, true);
                     if (string.IsNullOrEmpty(name))
                         return "";
                     // Names picked from the list are trimmed at the end, which matches the
@@ -809,7 +808,7 @@ namespace Torlevik.Lookup
                     name = objectName;
                 }
 
-                using (var readConnection = new MercatorSqlConnection(Globals.RepData, true))
+                using (var readConnection = new TorlevikSqlConnection(Globals.RepData, true))
                 {
                     if (readConnection.Connection == null)
                         return "";
@@ -823,13 +822,13 @@ namespace Torlevik.Lookup
                                                                                         readConnection.Connection, lockTransaction))
                         {
 
-                            List<MercatorApi.MercatorSqlParam> parameters =
-                                new List<MercatorSqlParam>();
+                            List<TorlevikApi.TorlevikSqlParam> parameters =
+                                new List<TorlevikSqlParam>();
                             parameters.Add(
-                                new MercatorSqlParam(StringLookup.Get(26445),
+                                new TorlevikSqlParam(StringLookup.Get(26445),
                                                      StringLookup.Get(93546) + name, SqlDbType.Char));
                             parameters.Add(
-                                new MercatorSqlParam(StringLookup.Get(29668), Globals.CurrentSpId));
+                                new TorlevikSqlParam(StringLookup.Get(29668), Globals.CurrentSpId));
                             // When this page already holds a lock on another object, a statement
                             // is prepended that releases the lock on that object. The extra
                             // parameter carries the old id. This must happen before ObjectName is
@@ -839,7 +838,7 @@ namespace Torlevik.Lookup
                                 sql = StringLookup.Get(94291) + sql;
                                 command.CommandText = sql;
                                 parameters.Add(
-                                         new MercatorSqlParam(StringLookup.Get(94429),
+                                         new TorlevikSqlParam(StringLookup.Get(94429),
                                                               StringLookup.Get(93546) + objectNameValue, SqlDbType.Char));
                             }
 
@@ -926,9 +925,9 @@ namespace Torlevik.Lookup
                             StringLookup.Get(45061), "").Replace(
                                 StringLookup.Get(25137), "").Trim();
 
-                List<MercatorComboItem> items = ElreRex._Divers.GetObjectIds();
+                List<TorlevikComboItem> items = ElreRex._Divers.GetObjectIds();
                 bool found = false;
-                foreach (MercatorComboItem comboItem in items)
+                foreach (TorlevikComboItem comboItem in items)
                 {
                     var item = comboItem;
                     if (item.Id == proposedId)
@@ -939,7 +938,7 @@ namespace Torlevik.Lookup
                 }
                 DialogAskComboRet choice =
                     Dialogs.AskCombo(
-                        MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(15281), StringLookup.Get(15318), StringLookup.Get(15353)),
+                        TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(15281), StringLookup.Get(15318), StringLookup.Get(15353)),
                         items, StringLookup.Get(94497), found ? proposedId : null);
                 if (choice == null)
                     return "";
@@ -949,7 +948,7 @@ namespace Torlevik.Lookup
                 if (existing != "")
                 {
                     if (!Dialogs.AnswerYesNo(string.Format(
-                        MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(94523), StringLookup.Get(94600), StringLookup.Get(94691)),
+                        TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(94523), StringLookup.Get(94600), StringLookup.Get(94691)),
                         choice.Id)))
                         return "";
                 }
@@ -966,7 +965,7 @@ namespace Torlevik.Lookup
             if (!editor.Text.Contains(StringLookup.Get(94754)))
             {
                 Dialogs.Stop(
-                    MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(94801), StringLookup.Get(94838),
+                    TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(94801), StringLookup.Get(94838),
                                                   StringLookup.Get(94883)) + StringLookup.Get(94924),
                     FindForm());
                 return "";
@@ -994,8 +993,8 @@ namespace Torlevik.Lookup
                                                 hash);
 
             // Compiler le programme pour obtenir le binaire
-            MercatorCompilerResult result =
-                MercatorCompiler.MercatorCompiler.CompileToBytes(source, "");
+            TorlevikCompilerResult result =
+                TorlevikCompiler.TorlevikCompiler.CompileToBytes(source, "");
             // On compile failure nothing is written to the database. The errors go to the error
             // box, and the split panel is opened to show them.
             if (!result.IsOk)
@@ -1050,7 +1049,7 @@ namespace Torlevik.Lookup
             if (CurrentObjectName == "")
                 return;
             if (
-                !Dialogs.AnswerYesNo(MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(95537), StringLookup.Get(95600),
+                !Dialogs.AnswerYesNo(TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(95537), StringLookup.Get(95600),
                                                                    StringLookup.Get(95679))))
                 return;
 
@@ -1166,7 +1165,7 @@ namespace Torlevik.Lookup
                                                         true);
 
                             Globals.Main.UpdateCustomizer(sig, customizer,
-                                                          MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                          TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                                 Globals.DatabaseName +
                                                                                 StringLookup.Get(28540) +
                                                                                 DateTime.Today.ToString(
@@ -1186,7 +1185,7 @@ namespace Torlevik.Lookup
                         return;
                     }
                     Globals.Main.UpdateCustomizer(sig, null,
-                                                  MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                  TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                         Globals.DatabaseName +
                                                                         StringLookup.Get(28540) +
                                                                         DateTime.Today.ToString(
@@ -1212,7 +1211,7 @@ namespace Torlevik.Lookup
                                                     true);
 
                         Globals.Main.UpdateCustomizer(Globals.Main, customizer,
-                                                      MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                      TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                             Globals.DatabaseName +
                                                                             StringLookup.Get(28540) +
                                                                             DateTime.Today.ToString(
@@ -1231,7 +1230,7 @@ namespace Torlevik.Lookup
                 else
                 {
                     Globals.Main.UpdateCustomizer(Globals.Main, null,
-                                                  MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                  TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                         Globals.DatabaseName +
                                                                         StringLookup.Get(28540) +
                                                                         DateTime.Today.ToString(
@@ -1255,7 +1254,7 @@ namespace Torlevik.Lookup
 
                         Globals.Main.UpdateCustomizer(StringLookup.Get(95953),
                                                       customizer,
-                                                      MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                      TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                             Globals.DatabaseName +
                                                                             StringLookup.Get(28540) +
                                                                             DateTime.Today.ToString(
@@ -1275,7 +1274,7 @@ namespace Torlevik.Lookup
                 {
                     Globals.Main.UpdateCustomizer(StringLookup.Get(95953),
                                                   null,
-                                                  MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                  TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                         Globals.DatabaseName +
                                                                         StringLookup.Get(28540) +
                                                                         DateTime.Today.ToString(
@@ -1299,7 +1298,7 @@ namespace Torlevik.Lookup
 
                         Globals.Main.UpdateCustomizer(StringLookup.Get(96003),
                                                       customizer,
-                                                      MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                      TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                             Globals.DatabaseName +
                                                                             StringLookup.Get(28540) +
                                                                             DateTime.Today.ToString(
@@ -1319,7 +1318,7 @@ namespace Torlevik.Lookup
                 {
                     Globals.Main.UpdateCustomizer(StringLookup.Get(96003),
                                                   null,
-                                                  MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                  TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                         Globals.DatabaseName +
                                                                         StringLookup.Get(28540) +
                                                                         DateTime.Today.ToString(
@@ -1343,7 +1342,7 @@ namespace Torlevik.Lookup
 
                         Globals.Main.UpdateCustomizer(StringLookup.Get(96065),
                                                       customizer,
-                                                      MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                      TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                             Globals.DatabaseName +
                                                                             StringLookup.Get(28540) +
                                                                             DateTime.Today.ToString(
@@ -1363,7 +1362,7 @@ namespace Torlevik.Lookup
                 {
                     Globals.Main.UpdateCustomizer(StringLookup.Get(96065),
                                                   null,
-                                                  MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                  TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                         Globals.DatabaseName +
                                                                         StringLookup.Get(28540) +
                                                                         DateTime.Today.ToString(
@@ -1387,7 +1386,7 @@ namespace Torlevik.Lookup
 
                         Globals.Main.UpdateCustomizer(StringLookup.Get(96127),
                                                       customizer,
-                                                      MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                      TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                             Globals.DatabaseName +
                                                                             StringLookup.Get(28540) +
                                                                             DateTime.Today.ToString(
@@ -1407,7 +1406,7 @@ namespace Torlevik.Lookup
                 {
                     Globals.Main.UpdateCustomizer(StringLookup.Get(96127),
                                                   null,
-                                                  MercatorApi.Api.Xsha1(StringLookup.Get(95863) +
+                                                  TorlevikApi.Api.Xsha1(StringLookup.Get(95863) +
                                                                         Globals.DatabaseName +
                                                                         StringLookup.Get(28540) +
                                                                         DateTime.Today.ToString(
@@ -1435,7 +1434,7 @@ namespace Torlevik.Lookup
         {
             int answer =
                 Dialogs.Answer3Buttons(
-                    MercatorUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(96165), StringLookup.Get(96256), StringLookup.Get(96317)),
+                    TorlevikUi._Divers.Iif_langue(Globals.Langue, StringLookup.Get(96165), StringLookup.Get(96256), StringLookup.Get(96317)),
                     Globals.Style,
                     StringLookup.Get(96388),
                     StringLookup.Get(96401),
@@ -1616,8 +1615,8 @@ namespace Torlevik.Lookup
             splitContainer = new System.Windows.Forms.SplitContainer();
             editor = new ElreRex.Editor.SyntaxEdit(components);
             errorBox = new System.Windows.Forms.TextBox();
-            closeButton = new MercatorUi._BaseClasses.SmallClose();
-            dataGrid = new MercatorUi.GridPro.DataGridViewXPro(components);
+            closeButton = new TorlevikUi._BaseClasses.SmallClose();
+            dataGrid = new TorlevikUi.GridPro.DataGridViewXPro(components);
             splitContainer.Panel1.SuspendLayout();
             splitContainer.Panel2.SuspendLayout();
             splitContainer.SuspendLayout();
