@@ -52,12 +52,12 @@ namespace TorlevikUi
                 {
                     form.Controls.Add(new Label { Text = message, Dock = DockStyle.Fill, Padding = new Padding(10) });
                     var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-                    string[] texts = { button3, button2, button1 };
-                    for (int i = 0; i < 3; i++)
-                        panel.Controls.Add(new Button { Text = texts[i], DialogResult = (DialogResult)(3 - i) + 20 });
+                    panel.Controls.Add(new Button { Text = button3, DialogResult = DialogResult.Cancel, AutoSize = true });
+                    panel.Controls.Add(new Button { Text = button2, DialogResult = DialogResult.No, AutoSize = true });
+                    panel.Controls.Add(new Button { Text = button1, DialogResult = DialogResult.Yes, AutoSize = true });
                     form.Controls.Add(panel);
                     var result = form.ShowDialog();
-                    return result >= (DialogResult)21 && result <= (DialogResult)23 ? (int)result - 20 : 3;
+                    return result == DialogResult.Yes ? 1 : result == DialogResult.No ? 2 : 3;
                 }
             });
         }
@@ -171,15 +171,20 @@ namespace TorlevikUi
             });
         }
 
+        /// <summary>Lists the rows; a single choice is the selected row, several are the checked rows.</summary>
         private static int[] ShowList(string title, DataTable table, bool multiple)
         {
             using (var form = NewForm(title, 600, 400))
             {
-                var grid = new DataGridView { Dock = DockStyle.Fill, DataSource = table, ReadOnly = true, MultiSelect = multiple, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
-                form.Controls.Add(grid);
+                var list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, MultiSelect = false, CheckBoxes = multiple, HideSelection = false };
+                foreach (DataColumn column in table.Columns) list.Columns.Add(column.ColumnName, 110);
+                foreach (DataRow row in table.Rows)
+                    list.Items.Add(new ListViewItem(row.ItemArray.Select(v => Convert.ToString(v)).ToArray()));
+                form.Controls.Add(list);
                 AddOkCancel(form);
                 if (form.ShowDialog() != DialogResult.OK) return null;
-                return grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).ToArray();
+                var items = multiple ? list.CheckedItems.Cast<ListViewItem>() : list.SelectedItems.Cast<ListViewItem>();
+                return items.Select(i => i.Index).ToArray();
             }
         }
 

@@ -88,6 +88,15 @@ namespace TorlevikUi.GridPro
         /// <summary>Applies the grid settings to the columns the caller has added.</summary>
         public void OnStandardColumnsCreated()
         {
+            // binds again, so that columns whose DataPropertyName was set after they were added show their data
+            if (DataSource != null)
+            {
+                object source = DataSource;
+                string member = DataMember;
+                DataSource = null;
+                DataSource = source;
+                DataMember = member;
+            }
             foreach (DataGridViewColumn column in Columns)
             {
                 if (!ColumnsSortable) column.SortMode = DataGridViewColumnSortMode.NotSortable;
