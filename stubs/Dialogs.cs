@@ -127,9 +127,8 @@ namespace TorlevikUi
         {
             return Ask("GetSqlFile", new object[] { title, root, patterns }, () =>
             {
-                using (var connection = new TorlevikApi.TorlevikSqlConnection(Globals.RepData, true))
-                    if (connection.Connection == null) Stop(connection.LastError);
-                return "";
+                using (new TorlevikApi.TorlevikSqlConnection(Globals.RepData, true))
+                    return "";
             });
         }
 

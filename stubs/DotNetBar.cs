@@ -204,6 +204,20 @@ namespace DevComponents.DotNetBar.Controls
         {
             get { return typeof(DataGridViewComboBoxExEditingControl); }
         }
+
+        /// <summary>Shows the text of the item whose value the cell holds.</summary>
+        protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+        {
+            var items = DataSource as System.Collections.IEnumerable;
+            if (items != null && !string.IsNullOrEmpty(ValueMember) && !string.IsNullOrEmpty(DisplayMember))
+                foreach (object item in items)
+                {
+                    PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
+                    if (Convert.ToString(properties[ValueMember].GetValue(item)) == Convert.ToString(value))
+                        return Convert.ToString(properties[DisplayMember].GetValue(item));
+                }
+            return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+        }
     }
 
     public class DataGridViewComboBoxExEditingControl : ComboBoxEx, IDataGridViewEditingControl

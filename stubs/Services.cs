@@ -177,7 +177,7 @@ namespace TorlevikTunnel.SqlDialogs
             ConnString = "Server=" + Server.Text + ";Uid=" + Login.Text + ";Pwd=" + Password.Text;
             try
             {
-                Connection = new SqlConnection(ConnString);
+                Connection = new SqlConnection(ConnString + ";Connect Timeout=3");
                 Connection.Open();
             }
             catch

@@ -45,7 +45,15 @@ namespace TorlevikApi
 
         public TorlevikSqlConnection(string repData) : this(repData, false) { }
 
-        public TorlevikSqlConnection(string repData, bool own)
+
+        /// <summary>Opens the connection; with reportError, a failure is also shown.</summary>
+        public TorlevikSqlConnection(string repData, bool reportError)
+        {
+            Open();
+            if (reportError && Connection == null) Dialogs.Stop(LastError);
+        }
+
+        private void Open()
         {
             string connectionString = Environment.GetEnvironmentVariable("TORLEVIK_SQLSERVER");
             if (string.IsNullOrEmpty(connectionString))
