@@ -40,6 +40,7 @@ namespace Torlevik.Lookup
         internal ToolStripMenuItem deleteFromDatabaseItem;
         private ToolStripMenuItem databaseMenu;
         private ToolStripMenuItem sqlMenu;
+        private ToolStripItem[] pageItems;
 
         public PromptEditorForm()
             : base("PromptEditorForm")
@@ -55,10 +56,14 @@ namespace Torlevik.Lookup
             fileMenu.DropDownItems.Add(Iif("Nouveau SQL", "New SQL", "Nieuw SQL"), null, (s, e) => AddPage(SyntaxEditorType.MsSql));
             fileMenu.DropDownItems.Add(Iif("Nouveau C#", "New C#", "Nieuw C#"), null, (s, e) => AddPage(SyntaxEditorType.Cs));
             fileMenu.DropDownItems.Add(Iif("Nouveau Xbase", "New Xbase", "Nieuw Xbase"), null, (s, e) => AddPage(SyntaxEditorType.Xbase));
-            fileMenu.DropDownItems.Add(Iif("&Ouvrir...", "&Open...", "&Openen..."), null, (s, e) => SetTitle(currentTab.Page.FileOpen()));
             saveFileItem = new ToolStripMenuItem(Iif("&Enregistrer", "&Save", "&Opslaan"), null, (s, e) => SetTitle(currentTab.Page.FileSave()));
-            fileMenu.DropDownItems.Add(saveFileItem);
-            fileMenu.DropDownItems.Add(Iif("Fermer la page", "Close page", "Pagina sluiten"), null, (s, e) => ClosePage(currentTab));
+            pageItems = new ToolStripItem[]
+            {
+                new ToolStripMenuItem(Iif("&Ouvrir...", "&Open...", "&Openen..."), null, (s, e) => SetTitle(currentTab.Page.FileOpen())),
+                saveFileItem,
+                new ToolStripMenuItem(Iif("Fermer la page", "Close page", "Pagina sluiten"), null, (s, e) => ClosePage(currentTab))
+            };
+            fileMenu.DropDownItems.AddRange(pageItems);
 
             databaseMenu = new ToolStripMenuItem(Iif("&Base", "&Database", "&Database"));
             databaseMenu.DropDownItems.Add(Iif("Charger...", "Load...", "Laden..."), null, (s, e) => SetTitle(currentTab.Page.LoadFromDatabase()));
@@ -134,9 +139,7 @@ namespace Torlevik.Lookup
         private void EnableCommands()
         {
             bool any = currentTab != null;
-            foreach (ToolStripItem item in MainMenuStrip.Items) item.Enabled = true;
-            foreach (ToolStripItem item in ((ToolStripMenuItem)MainMenuStrip.Items[0]).DropDownItems)
-                if (item.Text.StartsWith(Iif("Nouveau", "New", "Nieuw")) == false) item.Enabled = any;
+            foreach (ToolStripItem item in pageItems) item.Enabled = any;
             databaseMenu.Enabled = any && currentTab.Page.Type == SyntaxEditorType.Cs;
             sqlMenu.Enabled = any && currentTab.Page.Type == SyntaxEditorType.MsSql;
             if (any)
