@@ -53,7 +53,7 @@ namespace Torlevik.Lookup
 			string _txt = @"select NAME, NAME from SYSTABLECOLUMN where TABLE_NAME = '" +
 				          TorlevikApi.Api.UnquoteSql(TorlevikUi.Globals.DatabaseName) + @"'";
 			
-			// Tables[1]: the default join field, the first string field; Tables[2]: the string fields
+			// Tables[1]: the default join field, the first string field by name; Tables[2]: the string fields
 			_txt += @"; select min(NAME) from SYSTABLECOLUMN where TABLE_NAME = @table and (TYPE like '%char%' or TYPE like '%text%')" +
 			        @"; select NAME as TYPE from SYSTABLECOLUMN where TABLE_NAME = @table and (TYPE like '%char%' or TYPE like '%text%')";
 			_lookupData = TorlevikApi.Api.Zselect(TorlevikUi.Globals.RepData, _txt, new TorlevikApi.TorlevikSqlParam("table", TorlevikUi.Globals.DatabaseName));
