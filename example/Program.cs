@@ -59,6 +59,7 @@ namespace Example
         {
             Globals.Langue = LangueEnum.E;
             Globals.RepData = Environment.GetEnvironmentVariable("TORLEVIK_REPDATA") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Torlevik.db3");
+            // the column mapping offers the columns of the table named like the database as source tables
             Globals.DatabaseName = "Jobs";
             Globals.TorlevikNomUtil = Environment.UserName;
             Globals.TorlevikNomSite = Environment.MachineName;
