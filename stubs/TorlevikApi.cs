@@ -45,33 +45,27 @@ namespace TorlevikApi
 
         public TorlevikSqlConnection(string repData) : this(repData, false) { }
 
-
         /// <summary>Opens the connection; with reportError, a failure is also shown.</summary>
         public TorlevikSqlConnection(string repData, bool reportError)
         {
-            Open();
+            string connectionString = Environment.GetEnvironmentVariable("TORLEVIK_SQLSERVER");
+            if (string.IsNullOrEmpty(connectionString))
+                LastError = NoServer;
+            else
+                try
+                {
+                    Connection = new SqlConnection(connectionString);
+                    Connection.Open();
+                }
+                catch (Exception ex)
+                {
+                    LastError = ex.Message;
+                    Connection = null;
+                }
             if (reportError && Connection == null) Dialogs.Stop(LastError);
         }
 
-        private void Open()
-        {
-            string connectionString = Environment.GetEnvironmentVariable("TORLEVIK_SQLSERVER");
-            if (string.IsNullOrEmpty(connectionString))
-            {
-                LastError = "No SQL Server connection: the setting TORLEVIK_SQLSERVER names no server.";
-                return;
-            }
-            try
-            {
-                Connection = new SqlConnection(connectionString);
-                Connection.Open();
-            }
-            catch (Exception ex)
-            {
-                LastError = ex.Message;
-                Connection = null;
-            }
-        }
+        internal const string NoServer = "No SQL Server connection: the setting TORLEVIK_SQLSERVER names no server.";
 
         public void Dispose()
         {
@@ -194,7 +188,7 @@ SELECT m.name AS TABLE_NAME, p.name AS NAME, p.type AS TYPE FROM sqlite_master m
 
         public static bool ZtableExists(string name)
         {
-            var ds = Zselect(Globals.RepData, "select count(*) from sqlite_master where type in ('table', 'view') and name = @name collate nocase", new TorlevikSqlParam("name", name));
+            var ds = Zselect(Globals.RepData, "select count(*) from sqlite_master where type = 'table' and name = @name collate nocase", new TorlevikSqlParam("name", name));
             return ds != null && Convert.ToInt32(ds.Tables[0].Rows[0][0]) > 0;
         }
 
@@ -205,7 +199,7 @@ SELECT m.name AS TABLE_NAME, p.name AS NAME, p.type AS TYPE FROM sqlite_master m
         private static bool HasConnection(SqlConnection connection)
         {
             if (connection != null) return true;
-            Dialogs.Stop(new TorlevikSqlConnection(Globals.RepData).LastError);
+            Dialogs.Stop(TorlevikSqlConnection.NoServer);
             return false;
         }
 
