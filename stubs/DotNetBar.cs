@@ -182,9 +182,19 @@ namespace DevComponents.DotNetBar.Controls
         public ElementStyle Border { get; } = new ElementStyle();
     }
 
+    /// <summary>A combo box; owner-drawn, it paints each item's text itself before any DrawItem handler.</summary>
     public class ComboBoxEx : ComboBox
     {
         public eDotNetBarStyle Style { get; set; }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index >= 0 && e.Index < Items.Count)
+                TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font, e.Bounds, e.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+            e.DrawFocusRectangle();
+            base.OnDrawItem(e);
+        }
     }
 
     /// <summary>A grid column whose cells are edited with a ComboBoxEx.</summary>
@@ -203,6 +213,31 @@ namespace DevComponents.DotNetBar.Controls
         public override Type EditType
         {
             get { return typeof(DataGridViewComboBoxExEditingControl); }
+        }
+
+        /// <summary>The editing control opens on the item whose value the cell holds, with nothing changed yet.</summary>
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            var control = (DataGridViewComboBoxExEditingControl)DataGridView.EditingControl;
+            control.Initializing = true;
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            control.SelectedIndex = control.FindStringExact(Convert.ToString(initialFormattedValue));
+            control.Initializing = false;
+            control.EditingControlValueChanged = false;
+        }
+
+        /// <summary>The value of the item whose text is shown, in the cell's value type.</summary>
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            var items = DataSource as System.Collections.IEnumerable;
+            if (items != null && !string.IsNullOrEmpty(ValueMember) && !string.IsNullOrEmpty(DisplayMember))
+                foreach (object item in items)
+                {
+                    PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
+                    if (Convert.ToString(properties[DisplayMember].GetValue(item)) == Convert.ToString(formattedValue))
+                        return Convert.ChangeType(properties[ValueMember].GetValue(item), ValueType ?? typeof(object));
+                }
+            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
         }
 
         /// <summary>Shows the text of the item whose value the cell holds.</summary>
@@ -265,8 +300,17 @@ namespace DevComponents.DotNetBar.Controls
 
         public void PrepareEditingControlForEdit(bool selectAll) { }
 
+        /// <summary>True while the cell sets the control up: its selection changes are not the user's.</summary>
+        internal bool Initializing;
+
+        protected override void OnSelectedValueChanged(EventArgs e)
+        {
+            if (!Initializing) base.OnSelectedValueChanged(e);
+        }
+
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
+            if (Initializing) return;
             base.OnSelectedIndexChanged(e);
             if (SelectedIndex < 0 || EditingControlDataGridView == null) return;
             valueChanged = true;

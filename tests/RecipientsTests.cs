@@ -100,8 +100,10 @@ namespace Torlevik.Tests
                     grid.Rows[0].Cells["DT_RECIPIENT_CONTENT"].Value = content;
                     grid.CurrentCell = grid.Rows[0].Cells["DT_RECIPIENT_TYPE"];
                     grid.BeginEdit(true);
-                    ((ComboBox)grid.EditingControl).SelectedValue = type;
-                    grid.EndEdit();
+                    var combo = (ComboBox)grid.EditingControl;
+                    Assert.Equal(grid.CurrentCell.FormattedValue, combo.Text);
+                    combo.SelectedValue = type;
+                    Assert.True(grid.EndEdit());
                     return (string)grid.Rows[0].Cells["DT_RECIPIENT_CONTENT"].Value;
                 };
                 Assert.Equal("", change(2, "/data/"));
