@@ -16,6 +16,7 @@ namespace Torlevik.Tests
             table.Columns.Add("name", typeof(string));
             table.Columns.Add("qty", typeof(int));
             table.Columns.Add("note", typeof(string));
+            table.Columns.Add("label", typeof(string));
             return table;
         }
 
@@ -46,14 +47,21 @@ namespace Torlevik.Tests
                 using (var form = Open(source))
                 {
                     DataTable mapping = Mapping(form);
-                    Assert.Equal(new[] { "NAME|Caption", "QTY|", "NOTE|Caption" }, mapping.Rows.Cast<DataRow>().Select(r => r["META"] + "|" + r["FIELD_JOIN"]));
-                    mapping.Rows[1]["SHAPETABLE_NOM"] = " ";
+                    Assert.Equal(new[] { "NAME|Caption", "QTY|", "NOTE|Caption", "LABEL|Caption" }, mapping.Rows.Cast<DataRow>().Select(r => r["META"] + "|" + r["FIELD_JOIN"]));
+                    // entering and leaving a join cell keeps its value
+                    var grid = Host.Field<DataGridView>(form, "gridFields");
+                    grid.CurrentCell = grid.Rows[2].Cells["FIELD_JOIN"];
+                    grid.BeginEdit(true);
+                    grid.CurrentCell = grid.Rows[3].Cells["SHAPETABLE_NOM"];
+                    Assert.Equal("Caption", mapping.Rows[2]["FIELD_JOIN"]);
+                    // two string columns and a non-string one dropped
+                    foreach (int dropped in new[] { 0, 1, 3 }) mapping.Rows[dropped]["SHAPETABLE_NOM"] = " ";
                     mapping.Rows[2]["SHAPETABLE_NOM"] = "REMARK";
                     Ok(form, " NEWTAB ");
                     Assert.Equal(DialogResult.OK, form.DialogResult);
                     Assert.Null(form.SelectedValue);
-                    Assert.Equal(new[] { "NAME=Caption", "REMARK=Caption" }, form.RenameMap.Select(p => p.Key + "=" + p.Value));
-                    Assert.Equal(new[] { "NAME", "REMARK" }, source.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                    Assert.Equal(new[] { "REMARK=Caption" }, form.RenameMap.Select(p => p.Key + "=" + p.Value));
+                    Assert.Equal(new[] { "REMARK" }, source.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
                 }
             }
         }

@@ -385,11 +385,10 @@ namespace Torlevik.Lookup
 				RenameMap = new Dictionary<string, string>();
 
 				//     Boucler dans la DataTable et construire le dico
-				foreach (DataRow _dr in _mappingTable.Select("FIELD_JOIN <> ''"))
+				foreach (DataRow _dr in _mappingTable.Select("FIELD_JOIN <> '' and SHAPETABLE_NOM <> ''"))
 				{
-					// Dictionary.Add throws on a duplicate key. The earlier duplicate check keeps
-					// the non-empty SHAPETABLE_NOM values unique, but a row with a join field and
-					// an empty name would add an empty key.
+					// The earlier duplicate check keeps the non-empty SHAPETABLE_NOM values unique,
+					// and rows with an empty name (dropped columns) are left out, so no key repeats.
 					RenameMap.Add(_dr["SHAPETABLE_NOM"].ToString(), _dr["FIELD_JOIN"].ToString());
 				}
 			}
