@@ -29,6 +29,13 @@ namespace Torlevik.Tests
                 string sql = host.File("q.sql", "select 1"), cs = host.File("a.cs", "class A { }"), prg = host.File("p.prg", "IF x\nENDIF");
                 PromptEditorPage sqlPage = form.AddPage(SyntaxEditorType.MsSql);
                 Assert.Contains("No SQL Server connection", host.Messages.Last());
+                // Run and Begin transaction without a connection say so too
+                foreach (ToolStripItem command in ((ToolStripMenuItem)form.MainMenuStrip.Items[2]).DropDownItems)
+                {
+                    host.Messages.Clear();
+                    command.PerformClick();
+                    Assert.Contains("No SQL Server connection", host.Messages.Single());
+                }
                 Assert.Equal("q", sqlPage.FileOpen(sql));
                 Assert.Equal("p", form.AddPage(SyntaxEditorType.Xbase).FileOpen(prg));
                 PromptEditorPage csPage = form.AddPage(SyntaxEditorType.Cs);

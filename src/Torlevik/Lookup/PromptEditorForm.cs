@@ -73,7 +73,12 @@ namespace Torlevik.Lookup
 
             sqlMenu = new ToolStripMenuItem("&SQL");
             sqlMenu.DropDownItems.Add(Iif("Exécuter", "Run", "Uitvoeren"), null, (s, e) => RunSql(currentTab.Page));
-            sqlMenu.DropDownItems.Add(Iif("Commencer une transaction", "Begin transaction", "Transactie starten"), null, (s, e) => currentTab.Page.BeginTransaction());
+            sqlMenu.DropDownItems.Add(Iif("Commencer une transaction", "Begin transaction", "Transactie starten"), null, (s, e) =>
+            {
+                // without a connection, the page says so as Run does
+                if (currentTab.Page.sqlConnection.Connection == null) Dialogs.Stop(currentTab.Page.sqlConnection.LastError);
+                else currentTab.Page.BeginTransaction();
+            });
             menu.Items.AddRange(new ToolStripItem[] { fileMenu, databaseMenu, sqlMenu });
 
             Controls.Add(tabStrip);
