@@ -115,7 +115,7 @@ namespace TorlevikApi
             var connection = new SqliteConnection("Data Source=" + repData + ";Version=3;");
             connection.Open();
             using (var command = new SqliteCommand(@"CREATE TEMP VIEW IF NOT EXISTS SYSTABLECOLUMN AS
-SELECT m.name AS TABLE_NAME, p.name AS NAME, p.type AS TYPE FROM sqlite_master m, pragma_table_info(m.name) p WHERE m.type = 'table'", connection))
+SELECT m.name AS TABLE_NAME, p.name AS NAME, p.type AS TYPE FROM sqlite_master m, pragma_table_xinfo(m.name) p WHERE m.type = 'table'", connection))
                 command.ExecuteNonQuery();
             return connection;
         }

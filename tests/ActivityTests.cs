@@ -147,6 +147,11 @@ namespace Torlevik.Tests
                 Assert.Empty(Directory.GetFiles(folder));
                 Assert.Empty(Directory.GetFiles(Path.Combine(host.Folder, "mailbox")));
                 Assert.Equal(new long[] { -1, 1 }, host.Select("select TO_DELETE from Jobs order by SeqId").Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
+
+                // opened again, the list keeps the status; an unprocessed job has none
+                host.Exec("insert into Jobs (GUID, Caption, SentTo) values ('new', 'new', 'E')");
+                using (var again = Open(host))
+                    Assert.Equal(new[] { "E", "Ok", "" }, Rows(again).Rows.Cast<DataRow>().Select(r => r["STATUS"]));
             }
         }
 

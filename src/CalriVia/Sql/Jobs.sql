@@ -3,7 +3,8 @@ CREATE TABLE IF NOT EXISTS Jobs (
     SeqId integer PRIMARY KEY AUTOINCREMENT,
     GUID varchar(80) NOT NULL,
     TO_DELETE int NOT NULL DEFAULT 0,
-    STATUS char(8) NOT NULL DEFAULT '',
+    -- as processing sets it: the language letter (SentTo) when failed (-1), Ok when done (1)
+    STATUS char(8) GENERATED ALWAYS AS (CASE TO_DELETE WHEN -1 THEN upper(SentTo) WHEN 1 THEN 'Ok' ELSE '' END),
     Caption char(32) NOT NULL DEFAULT '',
     [TimeStamp] datetime,
     SentBy char(60) NOT NULL DEFAULT '',
