@@ -229,29 +229,28 @@ namespace DevComponents.DotNetBar.Controls
         /// <summary>The value of the item whose text is shown, in the cell's value type.</summary>
         public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
         {
-            var items = DataSource as System.Collections.IEnumerable;
-            if (items != null && !string.IsNullOrEmpty(ValueMember) && !string.IsNullOrEmpty(DisplayMember))
-                foreach (object item in items)
-                {
-                    PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
-                    if (Convert.ToString(properties[DisplayMember].GetValue(item)) == Convert.ToString(formattedValue))
-                        return Convert.ChangeType(properties[ValueMember].GetValue(item), ValueType ?? typeof(object));
-                }
-            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+            object item = FindItem(DisplayMember, formattedValue);
+            return item != null ? Convert.ChangeType(TypeDescriptor.GetProperties(item)[ValueMember].GetValue(item), ValueType ?? typeof(object))
+                : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
         }
 
         /// <summary>Shows the text of the item whose value the cell holds.</summary>
         protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
         {
+            object item = FindItem(ValueMember, value);
+            return item != null ? Convert.ToString(TypeDescriptor.GetProperties(item)[DisplayMember].GetValue(item))
+                : base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+        }
+
+        /// <summary>The first item of the data source whose member reads as the given value; null when none.</summary>
+        private object FindItem(string member, object value)
+        {
             var items = DataSource as System.Collections.IEnumerable;
             if (items != null && !string.IsNullOrEmpty(ValueMember) && !string.IsNullOrEmpty(DisplayMember))
                 foreach (object item in items)
-                {
-                    PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
-                    if (Convert.ToString(properties[ValueMember].GetValue(item)) == Convert.ToString(value))
-                        return Convert.ToString(properties[DisplayMember].GetValue(item));
-                }
-            return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+                    if (Convert.ToString(TypeDescriptor.GetProperties(item)[member].GetValue(item)) == Convert.ToString(value))
+                        return item;
+            return null;
         }
     }
 
