@@ -128,6 +128,9 @@ namespace Torlevik.Tests
                 Assert.Equal("", page.SaveToDatabase());
                 Assert.Contains("CS0029", page.errorBox.Text);
                 Assert.False(Host.Field<SplitContainer>(page, "splitContainer").Panel2Collapsed);
+                // a save under another name that fails leaves the page on its object
+                Assert.Equal("", page.SaveToDatabase("Other"));
+                Assert.Equal("Module", page.ObjectName);
 
                 page.editor.Text = "// " + StringLookup.Get(94754) + "\nclass A { }";
                 Assert.Equal("", page.SaveToDatabase());

@@ -73,6 +73,7 @@ namespace Torlevik.Tests
                 Assert.Equal("ALICE-key", row["DT_CONTENT_FILENAME"]);
                 Assert.Equal((short)1, Convert.ToInt16(row["DT_RECIPIENT_TYPE"]));
                 Assert.Equal(File.ReadAllText(alice), row["DT_CONTENT_CONTENT"]);
+                Assert.Equal("", row["DT_DELIVERY_DATE"]);
 
                 Add(host, form, alice);
                 Assert.StartsWith("The file already exists:", host.Messages.Last());
@@ -111,6 +112,12 @@ namespace Torlevik.Tests
                 Assert.Equal("Server=s;Uid=u", change(2, "Server=s;Uid=u"));
                 Assert.Equal("", change(3, "/data/"));
                 Assert.Equal((short)3, Convert.ToInt16(Rows(form).Rows[0]["DT_RECIPIENT_TYPE"]));
+                // an email address is typed in the content cell
+                grid.CurrentCell = grid.Rows[0].Cells["DT_RECIPIENT_CONTENT"];
+                Assert.True(grid.BeginEdit(true));
+                grid.EditingControl.Text = "alice@example.org";
+                Assert.True(grid.EndEdit());
+                Assert.Equal("alice@example.org", grid.Rows[0].Cells["DT_RECIPIENT_CONTENT"].Value);
             }
         }
 

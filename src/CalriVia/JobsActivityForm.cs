@@ -28,6 +28,7 @@ namespace CalriVia
      {
         #region Variables privees
         private DataTable _dataTable;
+        private Font _statusFont;
         private ToolStripMenuItem showModificationsProceedings;
         private ToolStripMenuItem showInfoToolStripMenuItem;
         private ToolStripMenuItem ouvrirAlEditeurToolStripMenuItem;
@@ -298,7 +299,8 @@ FROM sys.views WHERE name = 'Jobs';";
                             e.CellStyle.ForeColor = Color.FromArgb(255, 0, 0);
                         else
                             e.CellStyle.ForeColor = Color.FromArgb(0, 128, 0);
-                        e.CellStyle.Font = new Font(Font, FontStyle.Bold);
+                        // One bold font serves every STATUS cell; it is released with the form.
+                        e.CellStyle.Font = _statusFont ?? (_statusFont = new Font(Font, FontStyle.Bold));
                     }
                 }
         }
@@ -427,8 +429,10 @@ FROM sys.views WHERE name = 'Jobs';";
                     string userCode, remotePublicKeyXml, invariom, catalog;
                     bool doNotVerify;
 
-                    if (!MainJobs.JobsManifestValidator.IsManifestValid(file1, false, out userCode, out remotePublicKeyXml,
-                                                         out invariom, out catalog, out doNotVerify))
+                    bool valid = MainJobs.JobsManifestValidator.IsManifestValid(file1, false, out userCode, out remotePublicKeyXml,
+                                                         out invariom, out catalog, out doNotVerify);
+                    File.Delete(file1);
+                    if (!valid)
                     {
                         TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue, "Le manifeste est invalide !", "The manifest is invalid!", "Die Manifest ist ungültig!"));
                         continue;
@@ -1109,6 +1113,8 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
         {
             if (disposing && (components != null))
                 components.Dispose();
+            if (disposing && _statusFont != null)
+                _statusFont.Dispose();
             base.Dispose(disposing);
         }
 

@@ -207,9 +207,9 @@ namespace CalriVia
             if (this._DataGridView.Columns[e.ColumnIndex].Name == "DT_RECIPIENT_CONTENT")
             {
                 int iType = Api.ConvertToInt32(_DataGridView.Rows[e.RowIndex].Cells["DT_RECIPIENT_TYPE"].Value);
-                // Type 3 (email) content is not typed here, so the column is made read-only for
-                // it; the column flag is reset on each cell entry.
-                if (iType == 3) this._DataGridView.Columns[e.ColumnIndex].ReadOnly = true;  // email adress target
+                // Type 3 (email) has no "..." button, so its address is typed here; the column
+                // flag is reset on each cell entry.
+                if (iType == 3) this._DataGridView.Columns[e.ColumnIndex].ReadOnly = false; // email adress target
                 else this._DataGridView.Columns[e.ColumnIndex].ReadOnly = false;            // directory or database target
             }
         }
@@ -381,7 +381,8 @@ namespace CalriVia
             DataRow row = _DataTable44.NewRow();
             row["DT_CONTENT_FILENAME"] = name;
             row["DT_CONTENT_TYPE"] = target;
-            row["DT_DELIVERY_DATE"] = contentType;
+            // Not delivered yet: the delivery date stays empty.
+            row["DT_DELIVERY_DATE"] = "";
             // New rows start as a directory target with empty content.
             row["DT_RECIPIENT_TYPE"] = (short)1;           // dossier fichier par defaut
             row["DT_RECIPIENT_CONTENT"] = "";

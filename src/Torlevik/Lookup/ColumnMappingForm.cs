@@ -328,6 +328,8 @@ namespace Torlevik.Lookup
 
 			// Updater la DataTable
 			var _liMetaToDelete = new List<string>();
+			var _liOldNames = new List<string>();
+			foreach (DataColumn _dc in _sourceTable.Columns) _liOldNames.Add(_dc.ColumnName);
 			int _i = 0;
 			
 			foreach (DataRow _dr3 in _mappingTable.Rows)
@@ -350,12 +352,14 @@ namespace Torlevik.Lookup
 						{
 							// A rename can throw, for example when the new name collides with
 							// another column's current name. In that case the dialog stops with no
-							// result, but renames already applied to _sourceTable stay in place.
+							// result, and the renames already applied to _sourceTable are undone.
 							_sourceTable.Columns[_i].ColumnName = _fieldName;
 						}
 						catch (Exception ex)
 						{
 							TorlevikUi.Dialogs.Stop(_sourceTable.Columns[_i].ColumnName + " <- " + _fieldName + " : " + ex.Message);
+							// Last first, so each old name is free again when it is put back.
+							for (int _j = _i - 1; _j >= 0; _j--) _sourceTable.Columns[_j].ColumnName = _liOldNames[_j];
 							return;
 						}
 					}

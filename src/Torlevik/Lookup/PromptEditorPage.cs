@@ -680,6 +680,9 @@ namespace Torlevik.Lookup
                 // reset also covers any change raised while the file name is being set.
                 editor.Text = Api.FileToStr(fileName);
                 modified = false;
+                // A file opens editable, also after an object that another session held.
+                editor.ReadOnly = false;
+                editor.BackColor = Color.White;
                 CurrentFileName = fileName;
                 modified = false;
 
@@ -864,6 +867,7 @@ namespace Torlevik.Lookup
                             {
                                 Api.SafeCommit(lockTransaction);
                                 ownsLock = true;
+                                editor.ReadOnly = false;
                                 editor.BackColor = Color.White;
                             }
                         }
@@ -912,7 +916,6 @@ namespace Torlevik.Lookup
             if (objectName != null)
             {
                 targetName = objectName;
-                CurrentObjectName = objectName;
             }
             else if (CurrentObjectName == "")
             {
