@@ -103,19 +103,18 @@ FROM sys.views WHERE name = 'Jobs';";
                 Width = 60,
                 DataPropertyName = "STATUS"
             };
-            var w1 = column1.DefaultCellStyle;
-            w1.Alignment = DataGridViewContentAlignment.MiddleCenter;
-            var index = dgv1.Columns.Add(column1);
+            column1.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            dgv1.Columns.Add(column1);
 
             dgv1.Columns.Add("Caption", "Titre");
             dgv1.Columns["Caption"].DataPropertyName = "Caption";
             dgv1.Columns["Caption"].Width = 180;
 
-            index = dgv1.Columns.Add("TimeStamp", Iif_langue(Globals.Langue, "Recu le", "Recu le", "Recu le"));
+            dgv1.Columns.Add("TimeStamp", Iif_langue(Globals.Langue, "Recu le", "Recu le", "Recu le"));
             dgv1.Columns["TimeStamp"].DataPropertyName = "TimeStamp";
             dgv1.Columns["TimeStamp"].Width = 100;
 
-            index = dgv1.Columns.Add("SentBy", Iif_langue(Globals.Langue, "Expedié par", "Sent by", "Geschickt von"));
+            dgv1.Columns.Add("SentBy", Iif_langue(Globals.Langue, "Expedié par", "Sent by", "Geschickt von"));
             dgv1.Columns["SentBy"].DataPropertyName = "SentBy";
             dgv1.Columns["SentBy"].Width = 180;
 
@@ -126,7 +125,7 @@ FROM sys.views WHERE name = 'Jobs';";
                 Width = 250,
                 DataPropertyName = "SentFrom"
             };
-            index = dgv1.Columns.Add(column2);
+            dgv1.Columns.Add(column2);
 
             var column3 = new DataGridViewTextBoxColumn
             {
@@ -135,7 +134,7 @@ FROM sys.views WHERE name = 'Jobs';";
                 Width = 120,
                 DataPropertyName = "SentTo"
             };
-            index = dgv1.Columns.Add(column3);
+            dgv1.Columns.Add(column3);
 
             var column4 = new DataGridViewTextBoxColumn
             {
@@ -144,7 +143,7 @@ FROM sys.views WHERE name = 'Jobs';";
                 Width = 90,
                 DataPropertyName = "UserOnly"
             };
-            index = dgv1.Columns.Add(column4);
+            dgv1.Columns.Add(column4);
 
             var column5 = new DataGridViewTextBoxColumn
             {
@@ -186,11 +185,11 @@ FROM sys.views WHERE name = 'Jobs';";
             };
             dgv1.Columns.Add(column6);
 
-            var column7 = dgv1.Columns.Add("TO_DELETE", "");
+            dgv1.Columns.Add("TO_DELETE", "");
             dgv1.Columns["TO_DELETE"].DataPropertyName = "TO_DELETE";
             dgv1.Columns["TO_DELETE"].Visible = false;
 
-            var column8 = dgv1.Columns.Add("Guid", "");
+            dgv1.Columns.Add("Guid", "");
             dgv1.Columns["Guid"].DataPropertyName = "Guid";
             dgv1.Columns["Guid"].Visible = false;
 
@@ -200,17 +199,11 @@ FROM sys.views WHERE name = 'Jobs';";
             dgv1.OnStandardColumnsCreated();
 
             showModificationsProceedings = new ToolStripMenuItem(Iif_langue(Globals.Langue, "&Supprimer définitivement",
-                "Delete &permanently", "&Endgültig löschen"), null, showModificationsProceedings_Click)
-            {
-            };
+                "Delete &permanently", "&Endgültig löschen"), null, showModificationsProceedings_Click);
 
-            showInfoToolStripMenuItem = new ToolStripMenuItem(Iif_langue(Globals.Langue, "Voir les informations", "View information", "Informationen anzeigen"), null, showInfoToolStripMenuItem_Click)
-            {
-            };
+            showInfoToolStripMenuItem = new ToolStripMenuItem(Iif_langue(Globals.Langue, "Voir les informations", "View information", "Informationen anzeigen"), null, showInfoToolStripMenuItem_Click);
 
-            ouvrirAlEditeurToolStripMenuItem = new ToolStripMenuItem(Iif_langue(Globals.Langue, "Ouvrir à l'éditeur", "Open the editor", "Open die editor"), null, ouvrirAlEditeurToolStripMenuItem_Click)
-            {
-            };
+            ouvrirAlEditeurToolStripMenuItem = new ToolStripMenuItem(Iif_langue(Globals.Langue, "Ouvrir à l'éditeur", "Open the editor", "Open die editor"), null, ouvrirAlEditeurToolStripMenuItem_Click);
 
             dgv1.ContextMenuStripGrid.Items.AddRange(new ToolStripItem[] { new ToolStripSeparator(), showModificationsProceedings, showInfoToolStripMenuItem, ouvrirAlEditeurToolStripMenuItem });
             dgv1.ContextMenuStripGrid.Opening += dgv1_Opening;
@@ -252,10 +245,9 @@ FROM sys.views WHERE name = 'Jobs';";
 
             // An id with no matching row gets a message. A failed query only returns.
             if (bgw.TagDataSet.Tables[0].Rows.Count == 0) { TorlevikUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound)); return; }
-            const string s1 = "TmpFileNameXmlBundle";
-            string file1 = Api.TmpFilename(s1);
+            string file1 = Api.TmpFilename("TmpFileNameXmlBundle");
             File.WriteAllBytes(file1, (byte[])bgw.TagDataSet.Tables[0].Rows[0]["XmlBundle"]);
-            var b = JobsBundle.ReadBundle(file1);
+            JobsBundle.ReadBundle(file1);
 
             using (var f = new JobsEditorForm(file1))
             {
@@ -291,11 +283,11 @@ FROM sys.views WHERE name = 'Jobs';";
                     // Only the STATUS cell is styled, using the TO_DELETE value of the same row.
                     if (dgv1.Columns[e.ColumnIndex].Name == "STATUS")
                     {
-                        var int1 = Convert.ToInt32(dgv1.Rows[e.RowIndex].Cells["TO_DELETE"].Value);
+                        var toDelete = Convert.ToInt32(dgv1.Rows[e.RowIndex].Cells["TO_DELETE"].Value);
 
                         // TO_DELETE -1 marks a failed result and shows in red. Any other value
                         // shows in green.
-                        if (int1 == -1)
+                        if (toDelete == -1)
                             e.CellStyle.ForeColor = Color.FromArgb(255, 0, 0);
                         else
                             e.CellStyle.ForeColor = Color.FromArgb(0, 128, 0);
@@ -400,30 +392,29 @@ FROM sys.views WHERE name = 'Jobs';";
 
             // The column widths come from the second table returned with the participants list.
             // They are needed to split each line returned by AskListMulti.
-            int l1 = Convert.ToInt32(ds.Tables[1].Rows[0]["width1"]);
-            int l2 = Convert.ToInt32(ds.Tables[1].Rows[0]["width2"]);
+            int codeWidth = Convert.ToInt32(ds.Tables[1].Rows[0]["width1"]);
+            int siteWidth = Convert.ToInt32(ds.Tables[1].Rows[0]["width2"]);
             int n = 0;
 
-            foreach (string s1 in a)
+            foreach (string line in a)
             {
-                // Each picked line holds the user code in its first l1 characters and the site
-                // code in the next l2. For example, with l1 = 5 and l2 = 3, "AB   XYZ" gives s3
-                // "AB" and s4 "XYZ". Padding to l1 + l2 first lets Right take the site part even
-                // when the line's trailing blanks were trimmed.
-                string s3 = Api.Left(s1, l1).TrimEnd();
-                string s4 = Api.Right(s1.PadRight(l1 + l2), l2).TrimEnd();
+                // Each picked line holds the user code in its first codeWidth characters and the
+                // site code in the next siteWidth. For example, with widths 5 and 3, "AB   XYZ"
+                // gives recipientCode "AB" and recipientSite "XYZ". Padding to both widths first
+                // lets Right take the site part even when the line's trailing blanks were trimmed.
+                string recipientCode = Api.Left(line, codeWidth).TrimEnd();
+                string recipientSite = Api.Right(line.PadRight(codeWidth + siteWidth), siteWidth).TrimEnd();
 
                 ds = Api.Zselect(Globals.RepData, "select ComMeans, Location, Manifest FROM Participants where UserCode = @userCode and invariom = @invariom",
-                    new TorlevikSqlParam("userCode", s3, SqlDbType.Char), new TorlevikSqlParam("invariom", s4, SqlDbType.Char));
+                    new TorlevikSqlParam("userCode", recipientCode, SqlDbType.Char), new TorlevikSqlParam("invariom", recipientSite, SqlDbType.Char));
 
                 if (ds == null) return;
 
                 if (ds.Tables[0].Rows.Count == 0)
-                { TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound)); }
+                { TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound)); }
                 else
                 {
-                    const string s5 = "TmpFileNameManifest";
-                    var file1 = Api.TmpFilename(s5);
+                    var file1 = Api.TmpFilename("TmpFileNameManifest");
                     Api.StrToFile(ds.Tables[0].Rows[0]["Manifest"].ToString(), file1);
 
                     string userCode, remotePublicKeyXml, invariom, catalog;
@@ -434,7 +425,7 @@ FROM sys.views WHERE name = 'Jobs';";
                     File.Delete(file1);
                     if (!valid)
                     {
-                        TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue, "Le manifeste est invalide !", "The manifest is invalid!", "Die Manifest ist ungültig!"));
+                        TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + Iif_langue(Globals.Langue, "Le manifeste est invalide !", "The manifest is invalid!", "Die Manifest ist ungültig!"));
                         continue;
                     }
 
@@ -444,7 +435,7 @@ FROM sys.views WHERE name = 'Jobs';";
                     {
                         if (jb.NoUserConfirm)
                         {
-                            TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue,
+                            TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + Iif_langue(Globals.Langue,
                                 "Impossible d'envoyer : il manque la clé publique de l'expéditeur pour que ce destinataire puisse confirmer l'identité de l'expéditeur !",
                                 "Can't send: the sender's public key is missing for this recipient can confirm the identity of the sender!",
                                 "Ich kann nicht senden: der Absender des öffentlichen Schlüssels fehlt für diesen Empfänger kann die Identität des Absenders zu bestätigen!"));
@@ -474,11 +465,9 @@ FROM sys.views WHERE name = 'Jobs';";
                         // The file is named after the id. ImportJobAsJobs later looks for Location
                         // + Guid + ".your" and deletes that file, so the name must not change.
                         var dir = Api.AddBS(path) + id + ".your";
-                        var true2 = jb.WriteBundle(dir);
-
-                        if (!true2)
+                        if (!jb.WriteBundle(dir))
                         {
-                            TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + Iif_langue(Globals.Langue, "Impossible d'écrire le fichier : ",
+                            TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + Iif_langue(Globals.Langue, "Impossible d'écrire le fichier : ",
                                 "Can't write the file:", "Kann nicht die Datei schreiben:") + " " + dir);
                             continue;
                         }
@@ -491,7 +480,7 @@ FROM sys.views WHERE name = 'Jobs';";
                         var connectionString = path;
                         // Only the local copy is decrypted. path keeps its stored form, so the
                         // Location saved in Jobs never holds the clear connection string.
-                        if (!DecryptLocation(s3, s4, ref connectionString)) continue;
+                        if (!DecryptLocation(recipientCode, recipientSite, ref connectionString)) continue;
 
                         using (var connection = new SqlConnection(connectionString))
                         {
@@ -518,12 +507,12 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
                             }
                             catch (SqlException ex)
                             {
-                                TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                                TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                                 continue;
                             }
                             catch (Exception ex)
                             {
-                                TorlevikUi.Dialogs.Stop(s3 + "@" + s4 + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                                TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                                 continue;
                             }
                         }
@@ -539,10 +528,10 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
                             // The service checks this hash. The order of the fields, the
                             // separators and the bundle length must match what the service
                             // computes, or the push is refused.
-                            var jobs1 = Globals.TorlevikNomUtil + Globals.TorlevikNomSite + "~" + s3 + s4 + "<JOBS_HASH_KEY_1>" + userCode + "<JOBS_HASH_KEY_2>" + (rawBundle.Length.ToString()) + Globals.TorlevikCodeAnalyste;
-                            var hash1 = Api.Xsha1(jobs1);
-                            var servRes = servUrl.JobsPush(id, Globals.TorlevikNomUtil, Globals.TorlevikNomSite, s3, s4,
-                                userCode, rawBundle, hash1);
+                            var hashText = Globals.TorlevikNomUtil + Globals.TorlevikNomSite + "~" + recipientCode + recipientSite + "<JOBS_HASH_KEY_1>" + userCode + "<JOBS_HASH_KEY_2>" + (rawBundle.Length.ToString()) + Globals.TorlevikCodeAnalyste;
+                            var hash = Api.Xsha1(hashText);
+                            var servRes = servUrl.JobsPush(id, Globals.TorlevikNomUtil, Globals.TorlevikNomSite, recipientCode, recipientSite,
+                                userCode, rawBundle, hash);
 
                             if (servRes != "Ok")
                             {
@@ -567,12 +556,12 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
                         sqlCmd.Parameters.AddWithValue("caption", jb.Caption).SqlDbType = SqlDbType.Char;
                         sqlCmd.Parameters.AddWithValue("timestamp", jb.SentWhen);
                         sqlCmd.Parameters.AddWithValue("sentby", jb.SentBy).SqlDbType = SqlDbType.Char;
-                        sqlCmd.Parameters.AddWithValue("userCode", s3).SqlDbType = SqlDbType.Char;
-                        sqlCmd.Parameters.AddWithValue("invariom", s4).SqlDbType = SqlDbType.Char;
+                        sqlCmd.Parameters.AddWithValue("userCode", recipientCode).SqlDbType = SqlDbType.Char;
+                        sqlCmd.Parameters.AddWithValue("invariom", recipientSite).SqlDbType = SqlDbType.Char;
                         sqlCmd.Parameters.AddWithValue("idrecipient", userCode).SqlDbType = SqlDbType.Char;
                         sqlCmd.Parameters.AddWithValue("useronly", jb.UserOnly).SqlDbType = SqlDbType.Char;
                         sqlCmd.Parameters.AddWithValue("spidonly", jb.SpidOnly).SqlDbType = SqlDbType.Char;
-                        SqlParameter p4 = sqlCmd.Parameters.AddWithValue("commeans", comMeans);
+                        sqlCmd.Parameters.AddWithValue("commeans", comMeans);
                         sqlCmd.Parameters.AddWithValue("location", path).SqlDbType = SqlDbType.Char;
                         sqlCmd.Parameters.AddWithValue("catalog", catalog).SqlDbType = SqlDbType.Char;
                         sqlCmd.Parameters.AddWithValue("xmlbundle", jb.ReadFile()).SqlDbType = SqlDbType.VarBinary;
@@ -585,8 +574,8 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
                         row1["Caption"] = jb.Caption;
                         row1["TimeStamp"] = jb.SentWhen;
                         row1["SentBy"] = jb.SentBy;
-                        row1["SentFrom"] = s3;
-                        row1["SentTo"] = s4;
+                        row1["SentFrom"] = recipientCode;
+                        row1["SentTo"] = recipientSite;
                         row1["UserOnly"] = jb.UserOnly;
                         row1["SpidOnly"] = jb.SpidOnly;
                         row1["ComMeans"] = comMeans;
@@ -619,25 +608,25 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
                     return;
                 }
 
-                var s0 = "";
-                var s9 = "";
+                var filter = "";
+                var where = "";
 
                 if (f.LessThanId != null)
                 {
-                    // s0 is the filter for DataTable.Select and holds literal dates. s9 is the SQL
-                    // WHERE clause with parameters. Both start with the same optional SeqId bound,
-                    // so they pick the same rows.
-                    s0 = string.Format(@"SeqId < {0} and ", f.LessThanId);
-                    s9 = s0;
+                    // filter is for DataTable.Select and holds literal dates. where is the SQL WHERE
+                    // clause with parameters. Both start with the same optional SeqId bound, so
+                    // they pick the same rows.
+                    filter = string.Format(@"SeqId < {0} and ", f.LessThanId);
+                    where = filter;
                 }
 
-                s0 += string.Format("TimeStamp >= '{0}' and TimeStamp <= '{1}'", Api.DateTimeSelectString(f.TimeStampDebut), Api.DateTimeSelectString(f.TimeStampFin));
-                s9 += "TimeStamp >= @TimeStampDébut and TimeStamp <= @TimeStampFin";
+                filter += string.Format("TimeStamp >= '{0}' and TimeStamp <= '{1}'", Api.DateTimeSelectString(f.TimeStampDebut), Api.DateTimeSelectString(f.TimeStampFin));
+                where += "TimeStamp >= @TimeStampDébut and TimeStamp <= @TimeStampFin";
 
                 // The count is taken before the delete and is reported at the end.
-                var ret = _dataTable.Select(s0).Length;
+                var count = _dataTable.Select(filter).Length;
 
-                if (ret == 0)
+                if (count == 0)
                 {
                     TorlevikUi.Dialogs.Stop(Api.Iif_langue(Globals.Langue, IifLangueEnum.NoRecordFound));
                     return;
@@ -645,7 +634,7 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
 
                 // Rows whose to_delete is not -1 (null counts as 0) are in the range, so the user
                 // must confirm before they are deleted.
-                if (_dataTable.Select(s0 + " and isnull(to_delete,0) <> -1").Length > 0)
+                if (_dataTable.Select(filter + " and isnull(to_delete,0) <> -1").Length > 0)
                 {
                     if (!TorlevikUi.Dialogs.AnswerYesNo(Iif_langue(Globals.Langue, "Il y a des messages non signalé comme lus !",
                                                                   "There are unreported as read message !", "Es gibt keine als melden lesen Nachricht! ")
@@ -653,14 +642,11 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
                         return;
                 }
 
-                const string s1 = @"
-DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
-                var s2 = s1 + s9;
-
-                using (var cmd = new SqlCommand(s2))
+                using (var cmd = new SqlCommand(@"
+DELETE FROM Jobs WITH (ROWLOCK) WHERE " + where))
                 {
-                    var p8 = cmd.Parameters.AddWithValue("TimeStampDébut", f.TimeStampDebut);
-                    var p9 = cmd.Parameters.AddWithValue("TimeStampFin", f.TimeStampFin);
+                    cmd.Parameters.AddWithValue("TimeStampDébut", f.TimeStampDebut);
+                    cmd.Parameters.AddWithValue("TimeStampFin", f.TimeStampFin);
 
                     if (!Api.SqlExec(Globals.RepData, cmd))
                         return;
@@ -668,12 +654,12 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
 
                 // Local rows are removed only after the SQL delete succeeded. A failed delete
                 // leaves the grid unchanged.
-                foreach (var row1 in _dataTable.Select(s0))
+                foreach (var row1 in _dataTable.Select(filter))
                 {
                     _dataTable.Rows.Remove(row1);
                 }
 
-                TorlevikUi.Dialogs.Stop(string.Format(Iif_langue(Globals.Langue, "Fait : {0} lignes supprimées", "Deleted : {0} rows", "Gelöscht : {0} zeilen"), ret));
+                TorlevikUi.Dialogs.Stop(string.Format(Iif_langue(Globals.Langue, "Fait : {0} lignes supprimées", "Deleted : {0} rows", "Gelöscht : {0} zeilen"), count));
             }
         }
 
@@ -749,8 +735,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 return null;
             }
 
-            const string s1 = "TmpFileNameXmlBundle";
-            string file1 = Api.TmpFilename(s1);
+            string file1 = Api.TmpFilename("TmpFileNameXmlBundle");
             File.WriteAllBytes(file1, (byte[])bgw.TagDataSet.Tables[0].Rows[0]["XmlBundle"]);
             var bundle = JobsBundle.ReadBundle(file1);
 
@@ -768,11 +753,10 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
 
             // A clone is returned so the caller can change SentBy and SentWhen without touching
             // the bundle just read.
-            var jb = bundle.Clone();
-            return jb;
+            return bundle.Clone();
         }
 
-        private bool DecryptLocation(string trimRegistre, string trimTache, ref string path)
+        private bool DecryptLocation(string recipientCode, string recipientSite, ref string path)
         {
             // The marker is followed by an encrypted segment that ends at the next "~". A "~" is
             // appended so a segment at the end of the string is also found. For example, in
@@ -792,7 +776,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 }
                 catch (Exception ex)
                 {
-                    TorlevikUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                    TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                     // On failure the caller skips this recipient or row, and path is left as it
                     // was.
                     return false;
@@ -825,7 +809,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 return;
 
             var comMeans = (CommunicationMeansEnum)Enum.ToObject(typeof(CommunicationMeansEnum), row["ComMeans"]);
-            string path = row["Location"].ToString(), trimRegistre = row["SentFrom"].ToString(), trimTache = row["SentTo"].ToString(), uniqueId = row["Guid"].ToString(),
+            string path = row["Location"].ToString(), recipientCode = row["SentFrom"].ToString(), recipientSite = row["SentTo"].ToString(), uniqueId = row["Guid"].ToString(),
                 catalog = row["Catalog"].ToString();
             JobsBundle jb = null;
 
@@ -836,7 +820,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 if (!System.IO.File.Exists(dir))
                     return;
 
-                var bgw1 = new ExclusiveBackgroundWorker(new DirectoryBundleArgs(dir, trimRegistre, trimTache), bgwLitJobsRepertoire_DoWork, this);
+                var bgw1 = new ExclusiveBackgroundWorker(new DirectoryBundleArgs(dir, recipientCode, recipientSite), bgwLitJobsRepertoire_DoWork, this);
 
                 if (bgw1.SbError.Length > 0)
                     TorlevikUi.Dialogs.Stop(bgw1.SbError.ToString());
@@ -850,10 +834,10 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
             {
                 // The remote connection string is decrypted here again because the stored Location
                 // keeps its encrypted form.
-                if (!DecryptLocation(trimRegistre, trimTache, ref path))
+                if (!DecryptLocation(recipientCode, recipientSite, ref path))
                     return;
 
-                var bgw1 = new ExclusiveBackgroundWorker(new SqlBundleArgs(path, uniqueId, catalog, trimRegistre, trimTache), bgwLitJobsSql_DoWork, this);
+                var bgw1 = new ExclusiveBackgroundWorker(new SqlBundleArgs(path, uniqueId, catalog, recipientCode, recipientSite), bgwLitJobsSql_DoWork, this);
 
                 if (bgw1.SbError.Length > 0)
                     TorlevikUi.Dialogs.Stop(bgw1.SbError.ToString());
@@ -865,7 +849,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
             }
             else if (comMeans == CommunicationMeansEnum.JobsOnline)
             {
-                var bgw1 = new ExclusiveBackgroundWorker(new OnlineBundleArgs(uniqueId, trimRegistre, trimTache), bgwLitJobsOnline_DoWork, this);
+                var bgw1 = new ExclusiveBackgroundWorker(new OnlineBundleArgs(uniqueId, recipientCode, recipientSite), bgwLitJobsOnline_DoWork, this);
 
                 if (bgw1.SbError.Length > 0)
                     TorlevikUi.Dialogs.Stop(bgw1.SbError.ToString());
@@ -884,7 +868,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 cmd1.Parameters.AddWithValue("name", uniqueId).SqlDbType = SqlDbType.Char;
                 // A failed result stores -1 and any other result stores 1. These two values drive
                 // the colour and the filters of the grid.
-                SqlParameter p4 = cmd1.Parameters.AddWithValue("supprime", jb.Result == RunResultEnum.Failed ? -1 : 1);
+                cmd1.Parameters.AddWithValue("supprime", jb.Result == RunResultEnum.Failed ? -1 : 1);
                 cmd1.Parameters.AddWithValue("xmlbundle", jb.ReadFile()).SqlDbType = SqlDbType.VarBinary;
                 var bgw2 = new ExclusiveBackgroundWorker(cmd1, bgw2_DoWork, this);
                 // bgw2 sets Tag to the result of SqlExec. When the update fails, the source copy
@@ -932,12 +916,12 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                     }
                     catch (SqlException ex)
                     {
-                        TorlevikUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                        TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                         return;
                     }
                     catch (Exception ex)
                     {
-                        TorlevikUi.Dialogs.Stop(trimRegistre + "@" + trimTache + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                        TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                         return;
                     }
                 }
@@ -949,9 +933,9 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                     var serviceTorlevik = new ServiceTorlevik();
                     // The service checks this hash. The fields and their order must match what the
                     // service expects for a delete.
-                    var jobs2 = "<JOBS_HASH_KEY_3>" + uniqueId + "<JOBS_HASH_KEY_4>" + Globals.Langue.ToString() + Globals.TorlevikCodeAnalyste;
-                    var hash1 = Api.Xsha1(jobs2);
-                    var servResult = serviceTorlevik.JobsDelete(uniqueId, Globals.Langue.ToString(), hash1);
+                    var hashText = "<JOBS_HASH_KEY_3>" + uniqueId + "<JOBS_HASH_KEY_4>" + Globals.Langue.ToString() + Globals.TorlevikCodeAnalyste;
+                    var hash = Api.Xsha1(hashText);
+                    var servResult = serviceTorlevik.JobsDelete(uniqueId, Globals.Langue.ToString(), hash);
 
                     if (servResult != "Ok")
                     {
@@ -975,7 +959,7 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
             var bgw = (ExclusiveBackgroundWorker)sender;
             bgw.SbError = new StringBuilder();
             var a = (DirectoryBundleArgs)bgw.Argument;
-            bgw.Tag = JobsBundle.ReadBundle(a.FilePath, (a.Part1Code + "@" + a.Part2Code + ": "), bgw.SbError);
+            bgw.Tag = JobsBundle.ReadBundle(a.FilePath, (a.RecipientCode + "@" + a.RecipientSite + ": "), bgw.SbError);
         }
 
         private void bgwLitJobsSql_DoWork(object sender, DoWorkEventArgs e)
@@ -991,9 +975,9 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE ";
                 {
                     connection.Open();
 
-                    // ActivityId carries the catalog name passed in by ImportJobAsJobs.
+                    // The catalog comes from the row that ImportJobAsJobs imports.
                     using (var cmd = new SqlCommand(string.Format(@"
-select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.ActivityId)), connection))
+select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Catalog)), connection))
                     {
                         cmd.Parameters.AddWithValue("guid", a.BundleId + ".your").SqlDbType = SqlDbType.Char;
 
@@ -1008,12 +992,12 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
                 }
                 catch (SqlException ex)
                 {
-                    bgw.SbError.Append(a.Part1Code + "@" + a.Part2Code + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                    bgw.SbError.Append(a.RecipientCode + "@" + a.RecipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                     return;
                 }
                 catch (Exception ex)
                 {
-                    bgw.SbError.Append(a.Part1Code + "@" + a.Part2Code + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                    bgw.SbError.Append(a.RecipientCode + "@" + a.RecipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
                     return;
                 }
             }
@@ -1024,7 +1008,7 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
                 return;
             string file1 = Api.TmpFilename();
             File.WriteAllBytes(file1, (byte[])ds.Tables[0].Rows[0]["XmlBundle"]);
-            bgw.Tag = JobsBundle.ReadBundle(file1, (a.Part1Code + "@" + a.Part2Code + ": "), bgw.SbError);
+            bgw.Tag = JobsBundle.ReadBundle(file1, (a.RecipientCode + "@" + a.RecipientSite + ": "), bgw.SbError);
             try
             {
                 File.Delete(file1);
@@ -1046,12 +1030,12 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
             {
                 var servUrl = new ServiceTorlevik();
                 // This hash must match what the service computes for JobsGetDoneBundle.
-                var hash1 = Api.Xsha1("<JOBS_HASH_KEY_5>" + a.BundleId + Globals.TorlevikCodeAnalyste);
-                var servResult = servUrl.JobsGetDoneBundle(a.BundleId, hash1);
+                var hash = Api.Xsha1("<JOBS_HASH_KEY_5>" + a.BundleId + Globals.TorlevikCodeAnalyste);
+                var servResult = servUrl.JobsGetDoneBundle(a.BundleId, hash);
 
                 if (!String.IsNullOrEmpty(servResult.Error))
                 {
-                    bgw.SbError.Append(a.Part1Code + "@" + a.Part2Code + ": " + servResult.Error);
+                    bgw.SbError.Append(a.RecipientCode + "@" + a.RecipientSite + ": " + servResult.Error);
                     return;
                 }
 
@@ -1062,7 +1046,7 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
 
                 var fileName = Api.TmpFilename();
                 File.WriteAllBytes(fileName, servResult.Bundle);
-                bgw.Tag = JobsBundle.ReadBundle(fileName, (a.Part1Code + "@" + a.Part2Code + ": "), bgw.SbError);
+                bgw.Tag = JobsBundle.ReadBundle(fileName, (a.RecipientCode + "@" + a.RecipientSite + ": "), bgw.SbError);
 
                 try
                 {
@@ -1076,7 +1060,7 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
             }
             catch (Exception ex)
             {
-                bgw.SbError.Append(a.Part1Code + "@" + a.Part2Code + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
+                bgw.SbError.Append(a.RecipientCode + "@" + a.RecipientSite + ": " + ex.Message + (ex.InnerException != null ? Environment.NewLine + ex.InnerException.Message : ""));
             }
         }
 
@@ -1276,36 +1260,36 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
         private class DirectoryBundleArgs
         {
             internal string FilePath;
-            internal string Part1Code;
-            internal string Part2Code;
+            internal string RecipientCode;
+            internal string RecipientSite;
 
-            public DirectoryBundleArgs(string filePath, string part1Code, string part2Code)
+            public DirectoryBundleArgs(string filePath, string recipientCode, string recipientSite)
             {
                 FilePath = filePath;
-                Part1Code = part1Code;
-                Part2Code = part2Code;
+                RecipientCode = recipientCode;
+                RecipientSite = recipientSite;
             }
         }
 
         /// <summary>
-        /// Argument passed to bgwLitJobsSql_DoWork. ActivityId holds the remote catalog, and
+        /// Argument passed to bgwLitJobsSql_DoWork. Catalog is the remote catalog, and
         /// BundleId gets ".your" appended there.
         /// </summary>
         private class SqlBundleArgs
         {
             internal string ConnectionString;
             internal string BundleId;
-            internal string ActivityId;
-            internal string Part1Code;
-            internal string Part2Code;
+            internal string Catalog;
+            internal string RecipientCode;
+            internal string RecipientSite;
 
-            public SqlBundleArgs(string connectionString, string bundleId, string activityId, string part1Code, string part2Code)
+            public SqlBundleArgs(string connectionString, string bundleId, string catalog, string recipientCode, string recipientSite)
             {
                 ConnectionString = connectionString;
                 BundleId = bundleId;
-                ActivityId = activityId;
-                Part1Code = part1Code;
-                Part2Code = part2Code;
+                Catalog = catalog;
+                RecipientCode = recipientCode;
+                RecipientSite = recipientSite;
             }
         }
 
@@ -1315,14 +1299,14 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Activi
         private class OnlineBundleArgs
         {
             internal string BundleId;
-            internal string Part1Code;
-            internal string Part2Code;
+            internal string RecipientCode;
+            internal string RecipientSite;
 
-            public OnlineBundleArgs(string bundleId, string part1Code, string part2Code)
+            public OnlineBundleArgs(string bundleId, string recipientCode, string recipientSite)
             {
                 BundleId = bundleId;
-                Part1Code = part1Code;
-                Part2Code = part2Code;
+                RecipientCode = recipientCode;
+                RecipientSite = recipientSite;
             }
         }
     }
