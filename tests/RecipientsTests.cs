@@ -23,7 +23,7 @@ namespace Torlevik.Tests
 
         private static DataTable Rows(JobsRecipientsForm form)
         {
-            return Host.Field<DataTable>(form, "_DataTable44");
+            return Host.Field<DataTable>(form, "_DataTable");
         }
 
         private static DataGridView Grid(JobsRecipientsForm form)

@@ -25,7 +25,7 @@ namespace CalriVia
     /// </summary>
     public class JobsRecipientsForm : BaseForm, IExternalForm
     {
-        private DataTable _DataTable44 = null;
+        private DataTable _DataTable = null;
 
         private bool _SaveAndClose = false;
         private bool _UpdateContentToo = false;
@@ -62,10 +62,10 @@ namespace CalriVia
             {
                 // The create script is written for the INF schema; it is moved to PUB before
                 // running.
-                string sql44 = Resources.CreateTable_44.Replace("CREATE TABLE [INF]", "CREATE TABLE [PUB]")
+                string sql = Resources.CreateTable_44.Replace("CREATE TABLE [INF]", "CREATE TABLE [PUB]")
                                                       .Replace("DEFAULT (SYSTEM_USER)" + Api.Replicate("CREATE TABLE [PUB]", 5), "DEFAULT (SYSTEM_USER)");
 
-                using (SqlCommand cmd = new SqlCommand(sql44))
+                using (SqlCommand cmd = new SqlCommand(sql))
                 {
                     bool ok = Api.SqlExec(Globals.RepData, cmd);
                     // If the table cannot be created, the bottom panel with Save is disabled, and
@@ -92,14 +92,14 @@ namespace CalriVia
             // AcceptChanges after trimming so the trimmed values do not mark rows Modified and
             // make closing ask to save.
             ds.Tables[0].AcceptChanges();
-            _DataTable44 = ds.Tables[0];
+            _DataTable = ds.Tables[0];
 
             //***** on construit une grille presentant 
             //***** la liste des destinataires
 
             this._DataGridView.AutoGenerateColumns = false;
             this._DataGridView.AllowFilter = false;
-            this._DataGridView.DataSource = _DataTable44;
+            this._DataGridView.DataSource = _DataTable;
             this._DataGridView.ColumnsSortable = false;
 
             DataGridViewTextBoxColumn c1 = new DataGridViewTextBoxColumn();
@@ -109,7 +109,7 @@ namespace CalriVia
             c1.DataPropertyName = "DT_CONTENT_FILENAME";                                // les colonnes sont en 'AutoGenerateColumns = false'
             c1.MaxInputLength = 200;
             c1.ReadOnly = true;
-            int ret = this._DataGridView.Columns.Add(c1);
+            this._DataGridView.Columns.Add(c1);
 
             DataGridViewTextBoxColumn c011 = new DataGridViewTextBoxColumn();
             c011.Name = "DT_CONTENT_TYPE";
@@ -118,7 +118,7 @@ namespace CalriVia
             c011.DataPropertyName = "DT_CONTENT_TYPE";                                // les colonnes sont en 'AutoGenerateColumns = false'
             c011.MaxInputLength = 25;
             c011.ReadOnly = true;
-            ret = this._DataGridView.Columns.Add(c011);
+            this._DataGridView.Columns.Add(c011);
 
             DataGridViewComboBoxExColumn c1a = new DataGridViewComboBoxExColumn();
             c1a.Name = "DT_RECIPIENT_TYPE";
@@ -133,7 +133,7 @@ namespace CalriVia
             c1a.DataSource = lstb;
             c1a.Width = 140;
             c1a.DropDownStyle = ComboBoxStyle.DropDownList;
-            ret = this._DataGridView.Columns.Add(c1a);
+            this._DataGridView.Columns.Add(c1a);
 
             DataGridViewTextBoxColumn c2 = new DataGridViewTextBoxColumn();
             c2.Name = "DT_RECIPIENT_CONTENT";
@@ -142,7 +142,7 @@ namespace CalriVia
             c2.Width = 350;
             c2.DataPropertyName = "DT_RECIPIENT_CONTENT";                       // les colonnes sont en 'AutoGenerateColumns = false'
             c2.MaxInputLength = 200;
-            ret = this._DataGridView.Columns.Add(c2);
+            this._DataGridView.Columns.Add(c2);
 
             DataGridViewHidableButtonXColumn c3 = new DataGridViewHidableButtonXColumn();
             c3.Name = "DT_RECIPIENT_ACTION";
@@ -152,7 +152,7 @@ namespace CalriVia
             c3.HeaderText = "";
             c3.BeforeCellPaint += new EventHandler<BeforeCellPaintEventArgs>(c3_BeforeCellPaint);
 
-            ret = this._DataGridView.Columns.Add(c3);
+            this._DataGridView.Columns.Add(c3);
 
             this._DataGridView.OnStandardColumnsCreated();
             this._DataGridView.CellEnter += new DataGridViewCellEventHandler(_DataGridView_CellEnter);
@@ -172,8 +172,7 @@ namespace CalriVia
         {
             if (VerifSaveAndClose())
             {
-                bool b = TorlevikUi.Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, 8));
-                if (!b) e.Cancel = true;
+                if (!TorlevikUi.Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, 8))) e.Cancel = true;
             }
         }
 
@@ -191,7 +190,7 @@ namespace CalriVia
 
             if (_UpdateContentToo) return true;
 
-            foreach (DataRow r in _DataTable44.Rows)
+            foreach (DataRow r in _DataTable.Rows)
             {
                 if (r.RowState == DataRowState.Added ||
                     r.RowState == DataRowState.Modified)
@@ -239,7 +238,7 @@ namespace CalriVia
             {
                 if (e.RowIndex < 0)
                 {
-                    if (e.RowIndex < _DataTable44.Rows.Count)
+                    if (e.RowIndex < _DataTable.Rows.Count)
                     {
                         col.Enabled = false;
                         return;
@@ -255,7 +254,7 @@ namespace CalriVia
         {
             // Clicks on the header row or past the table rows are ignored.
             if (e.RowIndex < 0) return;
-            if (e.RowIndex >= _DataTable44.Rows.Count) return;
+            if (e.RowIndex >= _DataTable.Rows.Count) return;
 
             if (this._DataGridView.Columns[e.ColumnIndex].Name == "DT_RECIPIENT_ACTION")
             {
@@ -348,7 +347,7 @@ namespace CalriVia
         private void _ButtonItemAdd_Execute(object sender, EventArgs e)
         {
             string startDir = @"c:\";
-            string path = TorlevikUi.Dialogs.GetFile(startDir, _Divers.Iif_langue(Globals.Langue, "Fichiers manifest (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*").Replace(@"|*.*", "|*.*"),
+            string path = TorlevikUi.Dialogs.GetFile(startDir, _Divers.Iif_langue(Globals.Langue, "Fichiers manifest (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*", "Manifest files (*.man)|*.man|Archives (*.jar)|*.jar|Fichiers quelconques (*.*)|*.*"),
                                         "", false, Globals.Langue, Globals.TorlevikVersion, Globals.RepData);
             if (path == "")
             {
@@ -378,7 +377,7 @@ namespace CalriVia
             }
 
             //***** on rajoute la ligne dans la table
-            DataRow row = _DataTable44.NewRow();
+            DataRow row = _DataTable.NewRow();
             row["DT_CONTENT_FILENAME"] = name;
             row["DT_CONTENT_TYPE"] = target;
             // Not delivered yet: the delivery date stays empty.
@@ -388,7 +387,7 @@ namespace CalriVia
             row["DT_RECIPIENT_CONTENT"] = "";
             // The whole file content is stored in the row so the saved list carries it.
             row["DT_CONTENT_CONTENT"] = Api.FileToStr(path);
-            _DataTable44.Rows.Add(row);
+            _DataTable.Rows.Add(row);
         }
 
         private void _ButtonItemRemove_Execute(object sender, EventArgs e)
@@ -397,13 +396,13 @@ namespace CalriVia
             {
                 if (this._DataGridView.SelectedCells.Count > 0)
                 {
-                    if (this._DataGridView.SelectedCells[0].RowIndex < _DataTable44.Rows.Count)
+                    if (this._DataGridView.SelectedCells[0].RowIndex < _DataTable.Rows.Count)
                     {
                         // Rows.Remove detaches the row instead of marking it Deleted, so the table
                         // alone cannot show the removal; this flag carries it to
                         // VerifSaveAndClose.
                         _UpdateContentToo = true;
-                        _DataTable44.Rows.Remove(_DataTable44.Rows[this._DataGridView.SelectedCells[0].RowIndex]);
+                        _DataTable.Rows.Remove(_DataTable.Rows[this._DataGridView.SelectedCells[0].RowIndex]);
                     }
                 }
             }
@@ -425,7 +424,7 @@ namespace CalriVia
 
             // Directory entries typed by hand may lack the trailing backslash; it is added before
             // saving.
-            foreach (DataRow r in _DataTable44.Select("DT_RECIPIENT_TYPE = 1"))
+            foreach (DataRow r in _DataTable.Select("DT_RECIPIENT_TYPE = 1"))
             {
                 r["DT_RECIPIENT_CONTENT"] = Api.AddBS(r["DT_RECIPIENT_CONTENT"].ToString());
             }
@@ -440,7 +439,7 @@ namespace CalriVia
                     // The whole table is written by the bulk call and the status reset in the same
                     // transaction, so both are committed together or the status update is rolled
                     // back.
-                    bool ok = Api.BulkDataTable(_DataTable44, "MAN_DESTINATAIRES", cn.Connection, tr, "DESTINATAIRES");
+                    bool ok = Api.BulkDataTable(_DataTable, "MAN_DESTINATAIRES", cn.Connection, tr, "DESTINATAIRES");
                     if (!ok) return;
 
                     string sql = "UPDATE [PUB].[MAN_DESTINATAIRES] SET [DT_UPDATED_STATUS] = 0";
