@@ -103,9 +103,9 @@ namespace Torlevik.Lookup
 			//     qui reçoit le même nom que la colonne de la source
 
 			// Ajouter les colonnes
-			DataColumn _metaColumn = _mappingTable.Columns.Add("META", typeof(string));
-			DataColumn _shapeColumn = _mappingTable.Columns.Add("SHAPETABLE_NOM", typeof(string));
-			DataColumn _joinColumn = _mappingTable.Columns.Add("FIELD_JOIN", typeof(string));
+			_mappingTable.Columns.Add("META", typeof(string));
+			_mappingTable.Columns.Add("SHAPETABLE_NOM", typeof(string));
+			_mappingTable.Columns.Add("FIELD_JOIN", typeof(string));
 
 			// Ajouter les lignes
 			foreach (DataColumn _dc in _sourceTable.Columns)
@@ -115,13 +115,13 @@ namespace Torlevik.Lookup
 					// String columns start with the first value of the second result table as
 					// their join field. Other columns start empty, so they are left out of
 					// RenameMap unless a join field is chosen later.
-					DataRow _row = _mappingTable.Rows.Add(_dc.ColumnName.ToUpper(),
+					_mappingTable.Rows.Add(_dc.ColumnName.ToUpper(),
 					                                      _dc.ColumnName.ToUpper(),
 					                                      _lookupData.Tables[1].Rows[0][0].ToString());
 				}
 				else
 				{
-					DataRow _row = _mappingTable.Rows.Add(_dc.ColumnName.ToUpper(),
+					_mappingTable.Rows.Add(_dc.ColumnName.ToUpper(),
 					                                      _dc.ColumnName.ToUpper(), "");
 				}
 			}
@@ -150,7 +150,7 @@ namespace Torlevik.Lookup
 			gridFields.Columns["META"].ReadOnly = true;
 
 			// SHAPETABLE_NOM
-			int i = gridFields.Columns.Add("SHAPETABLE_NOM", TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "Field dans Shape", "Field à Shape", "Campo en Shape"));
+			gridFields.Columns.Add("SHAPETABLE_NOM", TorlevikUi._Divers.Iif_langue(TorlevikUi.Globals.Langue, "Field dans Shape", "Field à Shape", "Campo en Shape"));
 			gridFields.Columns["SHAPETABLE_NOM"].Width = 150;
 			gridFields.Columns["SHAPETABLE_NOM"].DataPropertyName = "SHAPETABLE_NOM";
 
@@ -174,7 +174,7 @@ namespace Torlevik.Lookup
 			_cmb.DropDownStyle = ComboBoxStyle.DropDownList;
 
 			// Ajouter la combobox en 3ème position
-			int i2 = gridFields.Columns.Add(_cmb);
+			gridFields.Columns.Add(_cmb);
 
 			// Accrocher la Combobox
 			gridFields.EditingControlShowing += Grid_EditingControlShowing;

@@ -125,7 +125,7 @@ namespace Torlevik.Lookup
                     sqlParser.Options &= ~SyntaxOptions.Inline;
                     editor.Lexer = sqlParser;
                     StringReader schemeReader = new StringReader(Resources2.ms_sql);
-                    bool schemeLoaded = ((IImport)editor.Lexer.Scheme).LoadStream(schemeReader);
+                    ((IImport)editor.Lexer.Scheme).LoadStream(schemeReader);
 
                     // Ouvrir une connection pour l'evaluation du code MS SQL
                     sqlConnection = new TorlevikSqlConnection(
@@ -185,8 +185,7 @@ namespace Torlevik.Lookup
                         StringReader pageReader = new StringReader(
                             Resources2.CsEmptyPage))
                     {
-                        string pageText = pageReader.ReadToEnd();
-                        editor.Text = pageText;
+                        editor.Text = pageReader.ReadToEnd();
                     }
 
                     editor.DefaultMenu.Items.Add(new ToolStripSeparator());
@@ -224,8 +223,7 @@ namespace Torlevik.Lookup
                 case SyntaxEditorType.Xbase:
                     editor.Lexer = new Parser();
                     StringReader xbaseReader = new StringReader(Resources2.torlevikxbase);
-                    bool xbaseLoaded =
-                        ((IImport)editor.Lexer.Scheme).LoadStream(
+                    ((IImport)editor.Lexer.Scheme).LoadStream(
                             xbaseReader);
 
                     break;
@@ -342,13 +340,10 @@ namespace Torlevik.Lookup
             var functionItem = (System.Windows.Forms.ToolStripMenuItem)sender;
 
             // Inserer ici le texte
-            SyntaxEdit target = editor;
-
             // The call text is appended at the end of the document, not at the caret. Replacing
             // Text also raises TextChanged and marks the page modified.
-            string currentText = target.Text;
-            target.Text =
-                currentText + StringLookup.Get(92317) +
+            editor.Text =
+                editor.Text + StringLookup.Get(92317) +
                 functionItem.Name + StringLookup.Get(92338) + functionItem.Tag.ToString() + StringLookup.Get(92347);
         }
 
@@ -930,9 +925,8 @@ namespace Torlevik.Lookup
 
                 List<TorlevikComboItem> items = ElreRex._Divers.GetObjectIds();
                 bool found = false;
-                foreach (TorlevikComboItem comboItem in items)
+                foreach (TorlevikComboItem item in items)
                 {
-                    var item = comboItem;
                     if (item.Id == proposedId)
                     {
                         found = true;
@@ -1012,16 +1006,12 @@ namespace Torlevik.Lookup
 
             using (SqlCommand saveCommand = new System.Data.SqlClient.SqlCommand(saveSql))
             {
-                SqlParameter idParameter =
-                    saveCommand.Parameters.AddWithValue(StringLookup.Get(26445),
+                saveCommand.Parameters.AddWithValue(StringLookup.Get(26445),
                                                         StringLookup.Get(93546) + targetName);
-                SqlParameter hashParameter =
-                    saveCommand.Parameters.AddWithValue(StringLookup.Get(95496), hash);
-                SqlParameter codeParameter =
-                    saveCommand.Parameters.AddWithValue(StringLookup.Get(95507),
+                saveCommand.Parameters.AddWithValue(StringLookup.Get(95496), hash);
+                saveCommand.Parameters.AddWithValue(StringLookup.Get(95507),
                                                         editor.Text);
-                SqlParameter assemblyParameter =
-                    saveCommand.Parameters.AddWithValue(StringLookup.Get(95518),
+                saveCommand.Parameters.AddWithValue(StringLookup.Get(95518),
                                                         result.Assembly);
 
                 // The stored row holds the id, the hash, the uncompiled text and the compiled
@@ -1058,13 +1048,9 @@ namespace Torlevik.Lookup
 
             using (SqlCommand deleteCommand = new SqlCommand(StringLookup.Get(95760)))
             {
-                SqlParameter idParameter =
-                    deleteCommand.Parameters.AddWithValue(StringLookup.Get(26445),
+                deleteCommand.Parameters.AddWithValue(StringLookup.Get(26445),
                                                           StringLookup.Get(93546) + CurrentObjectName);
-                bool deleted =
-                    Api.SqlExec(Globals.RepData, deleteCommand);
-
-                if (deleted)
+                if (Api.SqlExec(Globals.RepData, deleteCommand))
                 {
                     RefreshCustomizer(CurrentObjectName, null, null);
                     CurrentObjectName = "";
