@@ -371,15 +371,15 @@ FROM sys.views WHERE name = 'Jobs';";
             var ds = Api.Zselect(Globals.RepData, sql);
             if (ds == null) return;
 
-            var a = TorlevikUi.Dialogs.AskListMulti(Iif_langue(Globals.Langue, "Distribution", "Distribution", "Verteilung"), "", ds.Tables[0], false, true, true);
-            if (a == null || a.Length == 0) return;
+            var recipients = TorlevikUi.Dialogs.AskListMulti(Iif_langue(Globals.Langue, "Distribution", "Distribution", "Verteilung"), "", ds.Tables[0], false, true, true);
+            if (recipients == null || recipients.Length == 0) return;
 
             //si une seule destination demander login ou SpId
             object oUserOrSpId = null;
 
             // The restriction to one login or one SPID is asked only for a single destination.
             // Cancelling this dialog aborts the whole send.
-            if (a.Length == 1)
+            if (recipients.Length == 1)
             {
                 using (var f = new AskUserOrSpid())
                 {
@@ -396,7 +396,7 @@ FROM sys.views WHERE name = 'Jobs';";
             int siteWidth = Convert.ToInt32(ds.Tables[1].Rows[0]["width2"]);
             int n = 0;
 
-            foreach (string line in a)
+            foreach (string line in recipients)
             {
                 // Each picked line holds the user code in its first codeWidth characters and the
                 // site code in the next siteWidth. For example, with widths 5 and 3, "AB   XYZ"
@@ -464,11 +464,11 @@ FROM sys.views WHERE name = 'Jobs';";
                     {
                         // The file is named after the id. ImportJobAsJobs later looks for Location
                         // + Guid + ".your" and deletes that file, so the name must not change.
-                        var dir = Api.AddBS(path) + id + ".your";
-                        if (!jb.WriteBundle(dir))
+                        var bundleFile = Api.AddBS(path) + id + ".your";
+                        if (!jb.WriteBundle(bundleFile))
                         {
                             TorlevikUi.Dialogs.Stop(recipientCode + "@" + recipientSite + ": " + Iif_langue(Globals.Langue, "Impossible d'écrire le fichier : ",
-                                "Can't write the file:", "Kann nicht die Datei schreiben:") + " " + dir);
+                                "Can't write the file:", "Kann nicht die Datei schreiben:") + " " + bundleFile);
                             continue;
                         }
                     }
@@ -524,13 +524,13 @@ values(@guid, @xmlbundle)", QuoteIdentifier(catalog));
 
                         try
                         {
-                            var servUrl = new ServiceTorlevik();
+                            var serviceTorlevik = new ServiceTorlevik();
                             // The service checks this hash. The order of the fields, the
                             // separators and the bundle length must match what the service
                             // computes, or the push is refused.
                             var hashText = Globals.TorlevikNomUtil + Globals.TorlevikNomSite + "~" + recipientCode + recipientSite + "<JOBS_HASH_KEY_1>" + userCode + "<JOBS_HASH_KEY_2>" + (rawBundle.Length.ToString()) + Globals.TorlevikCodeAnalyste;
                             var hash = Api.Xsha1(hashText);
-                            var servRes = servUrl.JobsPush(id, Globals.TorlevikNomUtil, Globals.TorlevikNomSite, recipientCode, recipientSite,
+                            var servRes = serviceTorlevik.JobsPush(id, Globals.TorlevikNomUtil, Globals.TorlevikNomSite, recipientCode, recipientSite,
                                 userCode, rawBundle, hash);
 
                             if (servRes != "Ok")
@@ -815,12 +815,12 @@ DELETE FROM Jobs WITH (ROWLOCK) WHERE " + where))
 
             if (comMeans == CommunicationMeansEnum.Directory)
             {
-                var dir = Api.AddBS(path) + row["Guid"].ToString() + @".your";
+                var bundleFile = Api.AddBS(path) + row["Guid"].ToString() + @".your";
 
-                if (!System.IO.File.Exists(dir))
+                if (!System.IO.File.Exists(bundleFile))
                     return;
 
-                var bgw1 = new ExclusiveBackgroundWorker(new DirectoryBundleArgs(dir, recipientCode, recipientSite), bgwLitJobsRepertoire_DoWork, this);
+                var bgw1 = new ExclusiveBackgroundWorker(new DirectoryBundleArgs(bundleFile, recipientCode, recipientSite), bgwLitJobsRepertoire_DoWork, this);
 
                 if (bgw1.SbError.Length > 0)
                     TorlevikUi.Dialogs.Stop(bgw1.SbError.ToString());
@@ -1028,10 +1028,10 @@ select XmlBundle FROM {0}.dbo.Jobs WHERE GUID = @guid", QuoteIdentifier(a.Catalo
 
             try
             {
-                var servUrl = new ServiceTorlevik();
+                var serviceTorlevik = new ServiceTorlevik();
                 // This hash must match what the service computes for JobsGetDoneBundle.
                 var hash = Api.Xsha1("<JOBS_HASH_KEY_5>" + a.BundleId + Globals.TorlevikCodeAnalyste);
-                var servResult = servUrl.JobsGetDoneBundle(a.BundleId, hash);
+                var servResult = serviceTorlevik.JobsGetDoneBundle(a.BundleId, hash);
 
                 if (!String.IsNullOrEmpty(servResult.Error))
                 {
